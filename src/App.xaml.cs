@@ -30,7 +30,8 @@ public partial class App : Application
 #endif
             }
         });
-        DependencyService.Register<IToastMessage>();
+        DependencyService.Register<IToastMessage, ToastMessage>();
+        DependencyService.Register<ISqlLite, SqlLite>();
         _alert = new AlertService();
         _toastMessage = DependencyService.Get<IToastMessage>();
         _dbInitService = new InitializeDbService(_alert);

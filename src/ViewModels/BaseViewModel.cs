@@ -3,6 +3,7 @@ using MimeTor.Database.Models;
 using MimeTor.Models;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
+using Customer = MimeTor.Models.Customer;
 
 namespace MimeTor.ViewModels
 {

@@ -3,7 +3,6 @@ using CommunityToolkit.Maui.Views;
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using CommunityToolkit.Mvvm.Messaging.Messages;
-using MimeTor.Database.Database;
 using MimeTor.Database.Models;
 using MimeTor.Database.Repository.Customers;
 using MimeTor.Database.Repository.Inventories;
@@ -18,11 +17,10 @@ using System.Collections.ObjectModel;
 using Colors = Microsoft.Maui.Graphics.Colors;
 using Customer = MimeTor.Models.Customer;
 using MimeTor.Services.Helper.Messager;
-using MimeTor.Services.Helper.ExceptionHanding;
 
 namespace MimeTor.ViewModels
 {
-    public class CustomerOrderViewModel : BaseViewModel
+    public partial class CustomerOrderViewModel : BaseViewModel
     {
         private readonly IAlertService _alertService;
         private readonly CustomersFindViewModel _customersFindViewModel;
@@ -146,7 +144,11 @@ namespace MimeTor.ViewModels
             //Delete Item
             _messenger.Register<DeleteMessagingHandler<OrderItems>>(this, (r, item) =>
             {
-                MainThread.BeginInvokeOnMainThread(() => { SelectedOrderItems.Remove(item.Value); });
+                MainThread.BeginInvokeOnMainThread(() =>
+                {
+                    SelectedOrderItems.Remove(item.Value);
+                    EnteredTotal = SelectedOrderItems.Sum(x => x.LineTotal);
+                });
             });
             _messenger.Register<DeleteAllMessagingHandler<ObservableCollection<OrderItems>>>(
                 this, (r, o) =>
@@ -462,7 +464,7 @@ namespace MimeTor.ViewModels
         }
 
         /// <summary>
-        /// Resets the screen for a new order. Setting AppId to empty makes the next added item
+        /// Resets the screen for a new order. Setting AppId to null makes the next added item
         /// start a fresh order, because the checks for "0" or null and IsNullOrWhiteSpace both
         /// treat it as blank.
         /// </summary>
@@ -472,7 +474,7 @@ namespace MimeTor.ViewModels
             EnteredTotal = 0;
             EnteredQty = 0;
             SelectedCustomer = new Models.Customer();
-            AppId = "";
+            AppId = null;
             CalculateTotal();
         }
 

@@ -2,6 +2,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using MimeTor.Models;
 using MimeTor.Services.Dashboard;
+using MimeTor.ViewModels.DashboardsViewModels;
 
 namespace MimeTor.ViewModels;
 

@@ -136,7 +136,9 @@ public partial class HomeBaseViewModel : ObservableObject
     {
         SignIn = "Connecting...";
         _client = new HttpClient();
-        _client.BaseAddress = new Uri(Preferences.Get("url", ""));
+        // An unset or malformed address counts as a server that cannot be found.
+        if (!Uri.TryCreate(Preferences.Get("url", ""), UriKind.Absolute, out var url)) return true;
+        _client.BaseAddress = url;
         return !await GetServerAsync();
     }
 }

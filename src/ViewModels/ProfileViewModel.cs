@@ -21,7 +21,7 @@ public partial class ProfileViewModel : BaseViewModel
     readonly IAlertService _alertService;
     readonly String _baseUrlAddress;
     readonly IProfileService _profileService;
-    readonly HttpClient _client;
+    HttpClient _client;
 
     public ProfileViewModel()
     {
@@ -56,13 +56,10 @@ public partial class ProfileViewModel : BaseViewModel
         try
         {
             IsRefreshing = true;
-            // HttpClient only allows BaseAddress to be set before its first request, so
-            // reassigning it after a lookup has been sent throws and lands in the catch below.
-            _client.BaseAddress = null;
-            _client.BaseAddress = new Uri(AppProfile.BaseUri);
+            // HttpClient only allows BaseAddress to be set before its first request, so each
+            // lookup takes a new client on the address typed on screen.
+            _client = new HttpClient { BaseAddress = new Uri(AppProfile.BaseUri) };
 
-            // The looked-up profile keeps the base address read from preferences at startup, not
-            // the one typed on screen, so a changed URL only counts after Save.
             TblAppProfile result = await _profileService.GetSalesProfileAsync(AppProfile.SalesAppId,_client);
 
             // An unknown rep comes back as a profile with an empty SalesAppId, not as null, so
@@ -78,7 +75,7 @@ public partial class ProfileViewModel : BaseViewModel
                 ShowDashboard = result.ShowDashboard,
                 ShowReports = result.ShowReports,
                 IsActive = result.IsActive,
-                BaseUri = _baseUrlAddress,
+                BaseUri = AppProfile.BaseUri,
                 AppTypes = AppTypes
             };
             AppProfile = profile;

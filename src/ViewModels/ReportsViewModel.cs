@@ -324,7 +324,7 @@ public partial class ReportsViewModel : ReportBaseViewModel
     [RelayCommand]
     public async Task OpenSalesByItemsProfitLocationPage()
     {
-        await Shell.Current.Navigation.PushAsync(new SalesByItemsLocationsPage(this));
+        await Shell.Current.Navigation.PushAsync(new SalesByItemsProfitLocationPage(this));
     }
 
     [RelayCommand]

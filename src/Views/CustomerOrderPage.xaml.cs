@@ -1,10 +1,7 @@
-using CommunityToolkit.Maui.Core.Primitives;
 using CommunityToolkit.Maui.Views;
 using MimeTor.Controls;
-using MimeTor.Database.Enum;
 using MimeTor.Database.Models;
 using MimeTor.Services.Helper;
-using MimeTor.Services.Interfaces;
 using MimeTor.ViewModels;
 using Microsoft.Maui.Controls;
 using Telerik.Maui.Controls;

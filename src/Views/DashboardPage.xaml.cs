@@ -5,6 +5,15 @@ namespace MimeTor.Views;
 
 public partial class DashboardPage : ContentPage
 {
+    private readonly DashboardViewModel _viewModel;
+
+    public DashboardPage(DashboardViewModel viewModel)
+    {
+        _viewModel = viewModel;
+        InitializeComponent();
+        BindingContext = viewModel;
+    }
+
     /// <summary>
     /// Async void event handler: exceptions cannot reach a caller, so the try block catches and
     /// logs them.

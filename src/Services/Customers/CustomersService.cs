@@ -1,4 +1,3 @@
-using MimeTor.Interfaces;
 using MimeTor.Models;
 using System.Net.Http.Json;
 

@@ -1,6 +1,5 @@
 using MimeTor.Models;
 using System.Net.Http.Json;
-using MimeTor.Interfaces;
 
 namespace MimeTor.Services.Dashboard
 {

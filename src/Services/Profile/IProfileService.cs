@@ -1,4 +1,3 @@
-using CommunityToolkit.Maui.Storage;
 using MimeTor.Models;
 using MimeTor.Services.Helper;
 using System.Net.Http;

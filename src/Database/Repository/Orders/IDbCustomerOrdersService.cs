@@ -20,6 +20,7 @@ public interface IDbCustomerOrdersService
     Task<ObservableCollection<OrderItems>> OrderItemsItems(string orderNo);
     Task<OrderSummary> OrderSummary(string number);
     ObservableCollection<OrderSummary> OrderSummary();
+    Task<IEnumerable<OrderSummary>> GetOrderSummariesAsync();
     /// <summary>
     /// Advances the Numbering counter so the next generated order number differs.
     /// </summary>

@@ -1,0 +1,12 @@
+using MimeTor.ViewModels;
+
+namespace MimeTor.Views;
+
+public partial class SavingPage : ContentPage
+{
+    public SavingPage(CustomerOrderViewModel viewModel)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+    }
+}

@@ -1,0 +1,9 @@
+namespace MimeTor.Views;
+
+public partial class WelcomePage : ContentPage
+{
+    public WelcomePage()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,23 @@
+using MimeTor.Database.Models;
+using MimeTor.Services.Helper;
+using MimeTor.Views;
+using PhoneHost;
+
+namespace MimeTor.Tests;
+
+public class StartTests : AppTest
+{
+    [Fact]
+    public void FirstLaunchCreatesTheTablesAndEveryLaunchOpensHome()
+    {
+        Phone.Start();
+        Phone.Start();
+
+        var connection = Connector.GetConnection();
+        Assert.Single(connection.Table<Numbering>().ToList());
+        Assert.Equal("salesadmin", Assert.Single(connection.Table<Settings>().ToList()).Admin);
+        Assert.Empty(connection.Table<OrderSummary>().ToList());
+        Assert.IsType<HomePage>(Phone.CurrentPage());
+        Assert.Equal(["Home"], Phone.FlyoutEntries());
+    }
+}
