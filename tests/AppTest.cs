@@ -47,6 +47,10 @@ public abstract class AppTest : IAsyncLifetime
         Phone.Start();
     }
 
+    /// <summary>The first view of this type under root that matches, as a finger would find it.</summary>
+    protected static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
+        root.GetVisualTreeDescendants().OfType<T>().First(e => match == null || match(e));
+
     /// <summary>Waits for the app's background work to show on the screen.</summary>
     protected static async Task Until(Func<bool> condition)
     {

@@ -6,9 +6,6 @@ namespace MimeTor.Tests;
 
 public class LoginTests : AppTest
 {
-    private static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
-        root.GetVisualTreeDescendants().OfType<T>().First(e => match == null || match(e));
-
     [Fact]
     public async Task HomeRoutesByTheSavedAppIdAndType()
     {
