@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Reflection;
 using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Views;
+using CommunityToolkit.Mvvm.Messaging;
 using Microsoft.Maui.Controls.Internals;
 using MimeTor;
 
@@ -53,6 +54,8 @@ public static class Phone
             .Invoke(null, [new FilePreferences(Path.Combine(documents, "preferences.json"))]);
         Alerts.Clear();
         Toasts.Clear();
+        // A phone starts the app in a new process: nothing is left registered from the last run.
+        WeakReferenceMessenger.Default.Reset();
 
         var app = MauiProgram.CreateMauiApp();
         var context = new MauiContext(new PlatformServices(app.Services, ShowAlert));

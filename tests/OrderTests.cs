@@ -1,0 +1,180 @@
+extern alias server;
+using MimeTor.Database.Models;
+using MimeTor.Services.Helper;
+using Telerik.Maui.Controls.Compatibility.DataControls;
+using MimeTor.ViewModels;
+using MimeTor.Views;
+using PhoneHost;
+using Telerik.Maui.Controls;
+using Telerik.Maui.Controls.Compatibility.DataGrid;
+
+namespace MimeTor.Tests;
+
+public class OrderTests : AppTest
+{
+    private async Task<Page> OpenMenu(string route)
+    {
+        StartWith("R7", "Ordering");
+        Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
+        await Phone.Shell.GoToAsync("//" + route);
+        return Phone.CurrentPage();
+    }
+
+    [Fact]
+    public async Task OrdersListShowsTheChosenDaysOrdersAndTheTappedOrdersDetails()
+    {
+        Data.Orders.Add(new server::MimeTor.Models.TblOrderSalesSummary { OrderNumber = "T-1", OrderDate = DateTime.Now, Items = [] });
+        var page = await OpenMenu(nameof(MainPage));
+        var orders = (MainViewModel)page.BindingContext;
+        await Until(() => orders.OrderSalesSummary.Count > 0);
+        Assert.Equal("T-1", Assert.Single(orders.OrderSalesSummary).OrderNumber);
+
+        Find<RadDatePicker>(page).SendAccept(new DateTime(2024, 3, 5));
+        await Until(() => !orders.FilterWithDateCommand.IsRunning);
+        var order = Assert.Single(orders.OrderSalesSummary);
+        Assert.Equal("R7-0002/050324", order.OrderNumber);
+
+        Find<RadDataGrid>(page).SendSelectionChanged(order);
+        await Until(() => Phone.CurrentPage() is CustomerOrderDetailsPage);
+        var details = Phone.CurrentPage();
+        Assert.Equal("R7-0002/050324", details.Title);
+        Assert.Contains("Gamma Mart", details.GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text));
+        Assert.Equal(["3 x 30 = 90", "1 x 150 = 150"], orders.SelectedOrderItems.Select(l => $"{l.PriceLine} = {l.LineTotal:0.##}"));
+        Assert.Equal(240, orders.EnteredTotal);
+    }
+
+    private CustomerOrderViewModel Order => (CustomerOrderViewModel)Phone.Shell.CurrentPage.BindingContext;
+
+    /// <summary>Picks the customer on the customer picker, as a finger would.</summary>
+    private async Task PickCustomer(string name)
+    {
+        Order.ShowCustomersFindCommand.Execute(null);
+        await Until(() => Phone.CurrentPage() is CustomersFindPage);
+        var picker = (CustomersFindViewModel)Phone.CurrentPage().BindingContext;
+        await Until(() => picker.Customers?.Count == 3 && !picker.IsRefreshing);
+        Find<SearchBar>(Phone.CurrentPage()).Text = name;
+        Find<RadListView>(Phone.CurrentPage()).SendItemTapped(Assert.Single(picker.Customers));
+        await Until(() => Phone.CurrentPage() is CustomerOrderPage);
+    }
+
+    /// <summary>Taps the item on the item picker and enters the quantity in the popup.</summary>
+    private async Task AddItem(string search, int quantity)
+    {
+        Order.ShowInventoriesFindCommand.Execute(null);
+        await Until(() => Phone.CurrentPage() is InventoryFindPage);
+        var items = (InventoryListViewModel)Phone.CurrentPage().BindingContext;
+        await Until(() => !items.IsRefreshing);
+        items.SearchValue = search;
+        items.SearchCommand.Execute(null);
+        await Until(() => items.Items.Count == 1);
+        Find<RadListView>(Phone.CurrentPage()).SendItemTapped(items.Items[0]);
+        await EnterQuantity("Save", quantity);
+        await Shell.Current.Navigation.PopAsync();
+    }
+
+    private static async Task EnterQuantity(string button, int quantity)
+    {
+        var popup = await Phone.NextPopup();
+        Find<RadNumericInput>(popup).Value = quantity;
+        Find<Button>(popup, b => b.Text == button).SendClicked();
+    }
+
+    private static List<OrderItems> DraftLines() => Connector.GetConnection().Table<OrderItems>().ToList();
+
+    [Fact]
+    public async Task CustomerPickerLoadsCachesFiltersAndSetsTheCustomer()
+    {
+        await OpenMenu(nameof(CustomerOrderPage));
+        Order.ShowInventoriesFindCommand.Execute(null);
+        Assert.Contains("Error: Customer not selected!", Phone.Alerts);
+        Assert.IsType<CustomerOrderPage>(Phone.CurrentPage());
+
+        await PickCustomer("beta");
+        Assert.Equal("C002", Order.SelectedCustomer.cust_account);
+        await Until(() => Connector.GetConnection().Table<Customer>().Count() == 3);
+    }
+
+    [Fact]
+    public async Task LinesAreKeptAsADraftUnderOneNumberAndTheTotalFollowsThem()
+    {
+        await OpenMenu(nameof(CustomerOrderPage));
+        await PickCustomer("alpha");
+        await AddItem("sal", 3);
+        await AddItem("SUG", 2);
+
+        var lines = DraftLines();
+        Assert.Equal(2, lines.Count);
+        Assert.All(lines, l => Assert.Equal(Order.AppId, l.OrderNumber));
+        Assert.StartsWith("R7-0001/", Order.AppId);
+        Assert.Equal(390, Order.EnteredTotal);
+        Assert.Equal(2, Connector.GetConnection().Table<StockItems>().Count());
+
+        Order.EditTaskCommand.Execute(Order.SelectedOrderItems.First(l => l.ItemName == "Salt"));
+        await EnterQuantity("Update", 5);
+        await Until(() => Order.EnteredTotal == 450);
+        Assert.Equal(5, DraftLines().Single(l => l.ItemName == "Salt").Qty);
+
+        Order.DeleteTaskCommand.Execute(Order.SelectedOrderItems.First(l => l.ItemName == "Sugar"));
+        await Until(() => Order.SelectedOrderItems.Count == 1);
+        Assert.Equal(150, Order.EnteredTotal);
+        Assert.Equal("Salt", Assert.Single(DraftLines()).ItemName);
+    }
+
+    [Fact]
+    public async Task ADraftReopensFromTheListAndADeletedOneGivesWayToANewNumber()
+    {
+        await OpenMenu(nameof(CustomerOrderPage));
+        await PickCustomer("gamma");
+        await AddItem("salt", 4);
+        var number = Order.AppId;
+
+        // A new start shows an empty order; the draft comes back from the drafts list.
+        await OpenMenu(nameof(CustomerOrderPage));
+        await Until(() => !Order.IsRefreshing);
+        Assert.Empty(Order.SelectedOrderItems);
+        Order.GoToSummaryCommand.Execute(null);
+        await Until(() => Phone.CurrentPage() is LocalOrdersPage);
+        var drafts = Phone.CurrentPage();
+        await Until(() => ((LocalOrdersViewModel)drafts.BindingContext).AppEntriesSummary.Count == 1);
+        Find<RadListView>(drafts).SendItemTapped(((LocalOrdersViewModel)drafts.BindingContext).AppEntriesSummary[0]);
+        await Until(() => Phone.CurrentPage() is CustomerOrderPage);
+        Assert.Equal((number, "Gamma Mart", 120m), (Order.AppId, Order.SelectedCustomer.cust_name, Order.EnteredTotal));
+        Assert.Equal("4 x 30", Assert.Single(Order.SelectedOrderItems).PriceLine);
+
+        await Order.DeleteOrderCommand.ExecuteAsync(null);
+        Assert.Empty(DraftLines());
+        Assert.Empty(Connector.GetConnection().Table<OrderSummary>().ToList());
+        await PickCustomer("gamma");
+        await AddItem("salt", 1);
+        Assert.NotEqual(number, Order.AppId);
+        Assert.StartsWith("R7-0002/", Order.AppId);
+    }
+
+    [Fact]
+    public async Task SendingPostsTheOrderDeletesTheDraftAndClearsTheScreen()
+    {
+        await OpenMenu(nameof(CustomerOrderPage));
+        Order.SaveOrderLocalCommand.Execute(null);
+        await Until(() => Phone.Alerts.Contains("Save Error: No Items To Save"));
+
+        await PickCustomer("beta");
+        await AddItem("sugar", 2);
+        await AddItem("salt", 10);
+        var number = Order.AppId;
+        Order.SaveOrderLocalCommand.Execute(null);
+        await Until(() => Order.AppId == "0");
+        Assert.IsType<SavingPage>(Phone.CurrentPage());
+
+        var sent = Data.Orders.Single(o => o.OrderNumber == number);
+        Assert.Equal(("C002", 600m), (sent.CustomerAccount, sent.OrderAmount));
+        Assert.Equal(["Sugar 2", "Salt 10"], sent.Items.Select(i => $"{i.stk_description} {i.quantity:0}"));
+        Assert.Empty(DraftLines());
+        Assert.Empty(Order.SelectedOrderItems);
+        Assert.Equal(0, Order.EnteredTotal);
+
+        // The sent order shows in the orders list for its date.
+        await Phone.Shell.GoToAsync("//" + nameof(MainPage));
+        var orders = (MainViewModel)Phone.CurrentPage().BindingContext;
+        await Until(() => orders.OrderSalesSummary.Any(o => o.OrderNumber == number));
+    }
+}
