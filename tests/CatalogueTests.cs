@@ -1,0 +1,77 @@
+using MimeTor.Database.Models;
+using MimeTor.Services.Helper;
+using MimeTor.ViewModels;
+using MimeTor.Views;
+using PhoneHost;
+
+namespace MimeTor.Tests;
+
+public class CatalogueTests : AppTest
+{
+    /// <summary>Opens a flyout entry of the ordering menus, as the user reaches it after "LET'S START".</summary>
+    private async Task<Page> Open(string route)
+    {
+        StartWith("R7", "Ordering");
+        Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
+        await Until(() => Phone.CurrentPage() is MainPage);
+        await Phone.Shell.GoToAsync(route);
+        return Phone.CurrentPage();
+    }
+
+    private static List<string> Cached() =>
+        Connector.GetConnection().Table<StockItems>().ToList().Select(i => i.ItemName).ToList();
+
+    [Fact]
+    public async Task InventoriesComeFromTheCacheElseTheServerAndSearchAndRefreshWork()
+    {
+        var page = await Open("//InventoriesPage");
+        var inventory = (InventoryListViewModel)page.BindingContext;
+        await Until(() => inventory.Items.Count == 2 && !inventory.IsRefreshing);
+        Assert.Equal(["Sugar", "Salt"], inventory.Items.Select(i => i.stk_description));
+        Assert.Equal("Price:  150 (KG)", inventory.Items[0].Price);
+        Assert.Equal(["Sugar", "Salt"], Cached());
+
+        // Once cached, the page shows the cache and leaves the server alone.
+        Data.StockItems[0].stk_description = "Brown Sugar";
+        await Phone.Shell.GoToAsync("//MainPage");
+        Phone.CurrentPage();
+        var shown = inventory.Items;
+        await Phone.Shell.GoToAsync("//InventoriesPage");
+        page = Phone.CurrentPage();
+        await Until(() => inventory.Items != shown);
+        Assert.Equal(["Sugar", "Salt"], inventory.Items.Select(i => i.stk_description));
+
+        var search = Find<SearchBar>(page);
+        search.Text = "SAL";
+        ((ISearchBarController)search).OnSearchButtonPressed();
+        await Until(() => inventory.Items.Count == 1);
+        Assert.Equal("Salt", inventory.Items[0].stk_description);
+
+        search.Text = "";
+        page.ToolbarItems.Single().Command.Execute(null);
+        await Until(() => !inventory.RefreshCommand.IsRunning);
+        Assert.Equal(["Brown Sugar", "Salt"], inventory.Items.Select(i => i.stk_description));
+        Assert.Equal(["Brown Sugar", "Salt"], Cached());
+    }
+
+    [Fact]
+    public async Task CustomersComeFromTheServerRefreshReloadsAndAFailedLoadIsShown()
+    {
+        var page = await Open("//CustomerListPage");
+        var customers = (CustomerListViewModel)page.BindingContext;
+        await Until(() => customers.Customers?.Count == 3 && !customers.IsRefreshing);
+        Assert.Equal(["C001", "C002", "C003"], customers.Customers.Select(c => c.cust_account));
+
+        Data.Customers.Add(new() { cust_account = "C004", cust_name = "Delta Deli" });
+        page.ToolbarItems.Single().Command.Execute(null);
+        await Until(() => !customers.LoadAllCustomersCommand.IsRunning);
+        Assert.Equal("Delta Deli", customers.Customers.Last().cust_name);
+
+        await Server.StopAsync();
+        page.ToolbarItems.Single().Command.Execute(null);
+        await Until(() => !customers.LoadAllCustomersCommand.IsRunning);
+        Assert.StartsWith("Error: ", Assert.Single(Phone.Alerts));
+        Assert.False(customers.IsRefreshing);
+        Assert.Equal(4, customers.Customers.Count);
+    }
+}
