@@ -22,7 +22,7 @@ public class CatalogueTests : AppTest
         Connector.GetConnection().Table<StockItems>().ToList().Select(i => i.ItemName).ToList();
 
     [Fact]
-    public async Task InventoriesComeFromTheCacheElseTheServerAndSearchAndRefreshWork()
+    public Task InventoriesComeFromTheCacheElseTheServerAndSearchAndRefreshWork() => Phone.Run(async () =>
     {
         var page = await Open("//InventoriesPage");
         var inventory = (InventoryListViewModel)page.BindingContext;
@@ -52,10 +52,10 @@ public class CatalogueTests : AppTest
         await Until(() => !inventory.RefreshCommand.IsRunning);
         Assert.Equal(["Brown Sugar", "Salt"], inventory.Items.Select(i => i.stk_description));
         Assert.Equal(["Brown Sugar", "Salt"], Cached());
-    }
+    });
 
     [Fact]
-    public async Task CustomersComeFromTheServerRefreshReloadsAndAFailedLoadIsShown()
+    public Task CustomersComeFromTheServerRefreshReloadsAndAFailedLoadIsShown() => Phone.Run(async () =>
     {
         var page = await Open("//CustomerListPage");
         var customers = (CustomerListViewModel)page.BindingContext;
@@ -73,5 +73,5 @@ public class CatalogueTests : AppTest
         Assert.StartsWith("Error: ", Assert.Single(Phone.Alerts));
         Assert.False(customers.IsRefreshing);
         Assert.Equal(4, customers.Customers.Count);
-    }
+    });
 }

@@ -7,7 +7,7 @@ namespace MimeTor.Tests;
 public class LoginTests : AppTest
 {
     [Fact]
-    public async Task HomeRoutesByTheSavedAppIdAndType()
+    public Task HomeRoutesByTheSavedAppIdAndType() => Phone.Run(async () =>
     {
         Phone.Start();
         Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
@@ -22,7 +22,7 @@ public class LoginTests : AppTest
         Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
         await Until(() => Phone.CurrentPage() is DashboardPage);
         Assert.Equal(["Dashboard", "Reports"], Phone.FlyoutEntries());
-    }
+    });
 
     private static async Task SignIn(string user, string password)
     {
@@ -35,7 +35,7 @@ public class LoginTests : AppTest
     }
 
     [Fact]
-    public async Task AdminLoginChecksThePairThenOpensTheProfileOrTheMenus()
+    public Task AdminLoginChecksThePairThenOpensTheProfileOrTheMenus() => Phone.Run(async () =>
     {
         Phone.Start();
         Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
@@ -63,10 +63,10 @@ public class LoginTests : AppTest
         await SignIn("salesadmin", "<ADMIN_PASSWORD>");
         await Until(() => Phone.CurrentPage() is MainPage);
         Assert.Equal(["Orders", "Order", "Inventories", "Customers"], Phone.FlyoutEntries());
-    }
+    });
 
     [Fact]
-    public async Task ProfileCheckFillsTheRepAndSaveKeepsItForTheNextStart()
+    public Task ProfileCheckFillsTheRepAndSaveKeepsItForTheNextStart() => Phone.Run(async () =>
     {
         Phone.Start();
         Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
@@ -101,5 +101,5 @@ public class LoginTests : AppTest
         Phone.Start();
         Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
         await Until(() => Phone.CurrentPage() is MainPage);
-    }
+    });
 }

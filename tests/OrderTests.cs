@@ -21,7 +21,7 @@ public class OrderTests : AppTest
     }
 
     [Fact]
-    public async Task OrdersListShowsTheChosenDaysOrdersAndTheTappedOrdersDetails()
+    public Task OrdersListShowsTheChosenDaysOrdersAndTheTappedOrdersDetails() => Phone.Run(async () =>
     {
         Data.Orders.Add(new server::MimeTor.Models.TblOrderSalesSummary { OrderNumber = "T-1", OrderDate = DateTime.Now, Items = [] });
         var page = await OpenMenu(nameof(MainPage));
@@ -41,9 +41,16 @@ public class OrderTests : AppTest
         Assert.Contains("Gamma Mart", details.GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text));
         Assert.Equal(["3 x 30 = 90", "1 x 150 = 150"], orders.SelectedOrderItems.Select(l => $"{l.PriceLine} = {l.LineTotal:0.##}"));
         Assert.Equal(240, orders.EnteredTotal);
-    }
+    });
 
     private CustomerOrderViewModel Order => (CustomerOrderViewModel)Phone.Shell.CurrentPage.BindingContext;
+
+    /// <summary>Opens the Order menu once it has loaded the open order's lines.</summary>
+    private async Task OpenOrder()
+    {
+        await OpenMenu(nameof(CustomerOrderPage));
+        await Until(() => !Order.IsRefreshing);
+    }
 
     /// <summary>Picks the customer on the customer picker, as a finger would.</summary>
     private async Task PickCustomer(string name)
@@ -51,7 +58,8 @@ public class OrderTests : AppTest
         Order.ShowCustomersFindCommand.Execute(null);
         await Until(() => Phone.CurrentPage() is CustomersFindPage);
         var picker = (CustomersFindViewModel)Phone.CurrentPage().BindingContext;
-        await Until(() => picker.Customers?.Count == 3 && !picker.IsRefreshing);
+        // None cached on the device at first: the server's customers are loaded and cached.
+        await Until(() => Connector.GetConnection().Table<Customer>().Count() == 3 && !picker.IsRefreshing);
         Find<SearchBar>(Phone.CurrentPage()).Text = name;
         Find<RadListView>(Phone.CurrentPage()).SendItemTapped(Assert.Single(picker.Customers));
         await Until(() => Phone.CurrentPage() is CustomerOrderPage);
@@ -82,22 +90,21 @@ public class OrderTests : AppTest
     private static List<OrderItems> DraftLines() => Connector.GetConnection().Table<OrderItems>().ToList();
 
     [Fact]
-    public async Task CustomerPickerLoadsCachesFiltersAndSetsTheCustomer()
+    public Task CustomerPickerLoadsCachesFiltersAndSetsTheCustomer() => Phone.Run(async () =>
     {
-        await OpenMenu(nameof(CustomerOrderPage));
+        await OpenOrder();
         Order.ShowInventoriesFindCommand.Execute(null);
         Assert.Contains("Error: Customer not selected!", Phone.Alerts);
         Assert.IsType<CustomerOrderPage>(Phone.CurrentPage());
 
         await PickCustomer("beta");
         Assert.Equal("C002", Order.SelectedCustomer.cust_account);
-        await Until(() => Connector.GetConnection().Table<Customer>().Count() == 3);
-    }
+    });
 
     [Fact]
-    public async Task LinesAreKeptAsADraftUnderOneNumberAndTheTotalFollowsThem()
+    public Task LinesAreKeptAsADraftUnderOneNumberAndTheTotalFollowsThem() => Phone.Run(async () =>
     {
-        await OpenMenu(nameof(CustomerOrderPage));
+        await OpenOrder();
         await PickCustomer("alpha");
         await AddItem("sal", 3);
         await AddItem("SUG", 2);
@@ -118,19 +125,18 @@ public class OrderTests : AppTest
         await Until(() => Order.SelectedOrderItems.Count == 1);
         Assert.Equal(150, Order.EnteredTotal);
         Assert.Equal("Salt", Assert.Single(DraftLines()).ItemName);
-    }
+    });
 
     [Fact]
-    public async Task ADraftReopensFromTheListAndADeletedOneGivesWayToANewNumber()
+    public Task ADraftReopensFromTheListAndADeletedOneGivesWayToANewNumber() => Phone.Run(async () =>
     {
-        await OpenMenu(nameof(CustomerOrderPage));
+        await OpenOrder();
         await PickCustomer("gamma");
         await AddItem("salt", 4);
         var number = Order.AppId;
 
         // A new start shows an empty order; the draft comes back from the drafts list.
-        await OpenMenu(nameof(CustomerOrderPage));
-        await Until(() => !Order.IsRefreshing);
+        await OpenOrder();
         Assert.Empty(Order.SelectedOrderItems);
         Order.GoToSummaryCommand.Execute(null);
         await Until(() => Phone.CurrentPage() is LocalOrdersPage);
@@ -148,12 +154,12 @@ public class OrderTests : AppTest
         await AddItem("salt", 1);
         Assert.NotEqual(number, Order.AppId);
         Assert.StartsWith("R7-0002/", Order.AppId);
-    }
+    });
 
     [Fact]
-    public async Task SendingPostsTheOrderDeletesTheDraftAndClearsTheScreen()
+    public Task SendingPostsTheOrderDeletesTheDraftAndClearsTheScreen() => Phone.Run(async () =>
     {
-        await OpenMenu(nameof(CustomerOrderPage));
+        await OpenOrder();
         Order.SaveOrderLocalCommand.Execute(null);
         await Until(() => Phone.Alerts.Contains("Save Error: No Items To Save"));
 
@@ -176,5 +182,5 @@ public class OrderTests : AppTest
         await Phone.Shell.GoToAsync("//" + nameof(MainPage));
         var orders = (MainViewModel)Phone.CurrentPage().BindingContext;
         await Until(() => orders.OrderSalesSummary.Any(o => o.OrderNumber == number));
-    }
+    });
 }

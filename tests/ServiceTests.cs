@@ -18,7 +18,7 @@ namespace MimeTor.Tests;
 public class ServiceTests : AppTest
 {
     [Fact]
-    public async Task ServerCallsSaveAndReadBack()
+    public Task ServerCallsSaveAndReadBack() => Phone.Run(async () =>
     {
         Phone.Start();
         Preferences.Set("url", Url);
@@ -49,10 +49,10 @@ public class ServiceTests : AppTest
         Assert.Equal(("Sea Salt", 800m, 1400m), (salt.description, salt.costvalue, salt.SalesValue));
         Assert.Equal(["Main", "Back", null], (await reports.GetStoreStock()).Select(i => i.storeName));
         Assert.Equal("Sugar", Assert.Single(await reports.GetStoreStock(1)).stk_description);
-    }
+    });
 
     [Fact]
-    public async Task LocalStoresKeepWhatIsSaved()
+    public Task LocalStoresKeepWhatIsSaved() => Phone.Run(async () =>
     {
         var services = Phone.Start().Services;
 
@@ -77,5 +77,5 @@ public class ServiceTests : AppTest
         Connector.GetConnection().Insert(new TempCustomer { CustomerName = "Walk In", CustomerTel = "0700" });
         Assert.Equal("0700", (await customers.GetTempCustomerAsync("Walk")).CustomerTel);
         Assert.Null(await customers.GetTempCustomerAsync("In"));
-    }
+    });
 }

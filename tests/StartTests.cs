@@ -8,7 +8,7 @@ namespace MimeTor.Tests;
 public class StartTests : AppTest
 {
     [Fact]
-    public void FirstLaunchCreatesTheTablesAndEveryLaunchOpensHome()
+    public Task FirstLaunchCreatesTheTablesAndEveryLaunchOpensHome() => Phone.Run(() =>
     {
         Phone.Start();
         Phone.Start();
@@ -19,5 +19,6 @@ public class StartTests : AppTest
         Assert.Empty(connection.Table<OrderSummary>().ToList());
         Assert.IsType<HomePage>(Phone.CurrentPage());
         Assert.Equal(["Home"], Phone.FlyoutEntries());
-    }
+        return Task.CompletedTask;
+    });
 }

@@ -13,9 +13,11 @@ public static class Phone
 {
     private static readonly ConcurrentQueue<Popup> OpenPopups = new();
     private static readonly SemaphoreSlim PopupOpened = new(0);
+    private static readonly MainLoop Main = new();
 
     static Phone()
     {
+        DispatcherProvider.SetCurrent(Main);
         AlertOutput.Shown += (_, text) =>
         {
             Toasts.Add(text);
@@ -41,6 +43,25 @@ public static class Phone
 
     public static Shell Shell => (Shell)Window.Page!;
 
+    /// <summary>Runs the user's part on the phone's main thread, where the app's work runs.</summary>
+    public static Task Run(Func<Task> body)
+    {
+        var done = new TaskCompletionSource();
+        Main.Post(async _ =>
+        {
+            try
+            {
+                await body();
+                done.SetResult();
+            }
+            catch (Exception exception)
+            {
+                done.SetException(exception);
+            }
+        }, null);
+        return done.Task;
+    }
+
     /// <summary>
     /// Starts the app as the phone does: the user's documents folder holds its database and
     /// preferences.
@@ -49,7 +70,6 @@ public static class Phone
     {
         var documents = Path.Combine(Environment.GetEnvironmentVariable("HOME")!, "Documents");
         Directory.CreateDirectory(documents);
-        DispatcherProvider.SetCurrent(new HostDispatcher());
         typeof(Preferences).GetMethod("SetDefault", BindingFlags.NonPublic | BindingFlags.Static)!
             .Invoke(null, [new FilePreferences(Path.Combine(documents, "preferences.json"))]);
         Alerts.Clear();

@@ -1,23 +1,52 @@
 // Stand-in for the phone platform: the dispatcher, preferences store and handlers MAUI needs.
+using System.Collections.Concurrent;
 using System.Text.Json;
 using Microsoft.Maui.Controls.Internals;
 
 namespace PhoneHost;
 
-/// <summary>Runs dispatched work at once on the calling thread.</summary>
-class HostDispatcher : IDispatcher, IDispatcherProvider
+/// <summary>
+/// The phone's main thread: one thread that runs the app's work, and what awaits hand back to it,
+/// in turn.
+/// </summary>
+class MainLoop : SynchronizationContext, IDispatcher, IDispatcherProvider
 {
-    public bool IsDispatchRequired => false;
+    private readonly BlockingCollection<Action> _work = new();
+    private readonly Thread _thread;
+
+    public MainLoop()
+    {
+        _thread = new Thread(() =>
+        {
+            SetSynchronizationContext(this);
+            foreach (var work in _work.GetConsumingEnumerable())
+            {
+                try
+                {
+                    work();
+                }
+                catch (Exception exception)
+                {
+                    Console.WriteLine($"[crash] {exception}");
+                }
+            }
+        }) { IsBackground = true, Name = "main" };
+        _thread.Start();
+    }
+
+    public override void Post(SendOrPostCallback callback, object? state) => _work.Add(() => callback(state));
+
+    public bool IsDispatchRequired => Thread.CurrentThread != _thread;
 
     public bool Dispatch(Action action)
     {
-        action();
+        _work.Add(action);
         return true;
     }
 
     public bool DispatchDelayed(TimeSpan delay, Action action)
     {
-        Task.Delay(delay).ContinueWith(_ => action());
+        Task.Delay(delay).ContinueWith(_ => Dispatch(action));
         return true;
     }
 
