@@ -47,6 +47,16 @@ public abstract class AppTest : IAsyncLifetime
         Phone.Start();
     }
 
+    /// <summary>Opens a menu of the sales rep's flyout, as the user reaches it after "LET'S START".</summary>
+    protected async Task<Page> OpenMenu(string route)
+    {
+        StartWith("R7", "Ordering");
+        Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
+        await Until(() => Phone.CurrentPage() is MimeTor.Views.MainPage);
+        await Phone.Shell.GoToAsync("//" + route);
+        return Phone.CurrentPage();
+    }
+
     /// <summary>The first view of this type under root that matches, as a finger would find it.</summary>
     protected static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
         root.GetVisualTreeDescendants().OfType<T>().First(e => match == null || match(e));

@@ -8,23 +8,13 @@ namespace MimeTor.Tests;
 
 public class CatalogueTests : AppTest
 {
-    /// <summary>Opens a flyout entry of the ordering menus, as the user reaches it after "LET'S START".</summary>
-    private async Task<Page> Open(string route)
-    {
-        StartWith("R7", "Ordering");
-        Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
-        await Until(() => Phone.CurrentPage() is MainPage);
-        await Phone.Shell.GoToAsync(route);
-        return Phone.CurrentPage();
-    }
-
     private static List<string> Cached() =>
         Connector.GetConnection().Table<StockItems>().ToList().Select(i => i.ItemName).ToList();
 
     [Fact]
     public Task InventoriesComeFromTheCacheElseTheServerAndSearchAndRefreshWork() => Phone.Run(async () =>
     {
-        var page = await Open("//InventoriesPage");
+        var page = await OpenMenu(nameof(InventoriesPage));
         var inventory = (InventoryListViewModel)page.BindingContext;
         await Until(() => inventory.Items.Count == 2 && !inventory.IsRefreshing);
         Assert.Equal(["Sugar", "Salt"], inventory.Items.Select(i => i.stk_description));
@@ -57,7 +47,7 @@ public class CatalogueTests : AppTest
     [Fact]
     public Task CustomersComeFromTheServerRefreshReloadsAndAFailedLoadIsShown() => Phone.Run(async () =>
     {
-        var page = await Open("//CustomerListPage");
+        var page = await OpenMenu(nameof(CustomerListPage));
         var customers = (CustomerListViewModel)page.BindingContext;
         await Until(() => customers.Customers?.Count == 3 && !customers.IsRefreshing);
         Assert.Equal(["C001", "C002", "C003"], customers.Customers.Select(c => c.cust_account));

@@ -12,14 +12,6 @@ namespace MimeTor.Tests;
 
 public class OrderTests : AppTest
 {
-    private async Task<Page> OpenMenu(string route)
-    {
-        StartWith("R7", "Ordering");
-        Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
-        await Phone.Shell.GoToAsync("//" + route);
-        return Phone.CurrentPage();
-    }
-
     [Fact]
     public Task OrdersListShowsTheChosenDaysOrdersAndTheTappedOrdersDetails() => Phone.Run(async () =>
     {
