@@ -48,8 +48,8 @@ public partial class App : Application
     private void InitializeTables()
     {
         var connection = Connector.GetConnection();
-        var notExists = connection.Query<int>("SELECT count(*) FROM sqlite_master WHERE " +
-                                              "type='table' AND name='Settings';").FirstOrDefault();
+        var notExists = connection.ExecuteScalar<int>("SELECT count(*) FROM sqlite_master WHERE " +
+                                              "type='table' AND name='Settings';");
 
         if (notExists == 0)
         {

@@ -11,7 +11,9 @@ public class StartTests : AppTest
     public Task FirstLaunchCreatesTheTablesAndEveryLaunchOpensHome() => Phone.Run(() =>
     {
         Phone.Start();
+        Assert.Equal(["Tables created successfully"], Phone.Toasts);
         Phone.Start();
+        Assert.Empty(Phone.Toasts);
 
         var connection = Connector.GetConnection();
         Assert.Single(connection.Table<Numbering>().ToList());
