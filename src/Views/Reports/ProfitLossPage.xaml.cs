@@ -10,8 +10,8 @@ public partial class ProfitLossPage
     public ProfitLossPage(ReportsViewModel viewModel)
     {
         InitializeComponent();
-        BindingContext = viewModel;
         _viewModel = viewModel;
+        BindingContext = viewModel;
         ExpensesList.ItemTemplate = CreateProfitLossItemTemplate();
         // Both bounds start at the current time, including time of day, while picker selections
         // store dates only.
