@@ -7,7 +7,7 @@ namespace MimeTor.Tests;
 public class DashboardTests : AppTest
 {
     [Fact]
-    public async Task PickingADateShowsThatDaysFigures()
+    public Task PickingADateShowsThatDaysFigures() => Phone.Run(async () =>
     {
         StartWith("OW1", "PosSales");
         Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
@@ -27,5 +27,5 @@ public class DashboardTests : AppTest
         Assert.Equal(["2024-03-04 300", "2024-03-05 600"], dashboard.MonthlyTotalVms.Where(m => m.amount != 0).Select(m => $"{m.sales_date} {m.amount}"));
         Assert.Equal(["04 Mar - 10 Mar 900"], dashboard.WeeklyTotalVms.Where(w => w.amount != 0).Select(w => $"{w.Week} {w.amount}"));
         Assert.Equal(["Mon 300", "Tue 600"], dashboard.DailyTotalVms.Where(d => d.amount != 0).Select(d => $"{d.Day} {d.amount}"));
-    }
+    });
 }

@@ -30,15 +30,7 @@ public class ReportsTests : AppTest
         return (page, reports);
     }
 
-    /// <summary>The views under root; the host rebuilds a list on its loader's thread, so a read that meets that is taken again.</summary>
-    private static List<T> Views<T>(Element root)
-    {
-        while (true)
-        {
-            try { return root.GetVisualTreeDescendants().OfType<T>().ToList(); }
-            catch (InvalidOperationException) { }
-        }
-    }
+    private static List<T> Views<T>(Element root) => root.GetVisualTreeDescendants().OfType<T>().ToList();
 
     /// <summary>The grid's rows under its header as the screen shows them (filled cells only), the footer's sums last.</summary>
     private static string[] Rows(Page page) => Views<Grid>(Views<RadDataGrid>(page)[0]).Skip(1)
@@ -61,7 +53,7 @@ public class ReportsTests : AppTest
     }
 
     [Fact]
-    public async Task EachReportShowsThePickedDaysRowsAndSums()
+    public Task EachReportShowsThePickedDaysRowsAndSums() => Phone.Run(async () =>
     {
         // X2 and X4 share till and user, so they make one row.
         await Picked("Sales Summary", 5, "TILL1 | ann | Town | 300", "TILL2 | ben | Market | 300", "600");
@@ -77,10 +69,10 @@ public class ReportsTests : AppTest
         Data.Expenses.Add(new() { date = new DateTime(2024, 3, 5), expenses = "TEA", amount = 20, BranchId = 2 });
         Find<ImageButton>(expenses).SendClicked();
         await Shows(expenses, "POWER | 400", "WATER | 50", "TEA | 20", "Total : 470");
-    }
+    });
 
     [Fact]
-    public async Task UserAndBranchReportsToastAndLoadNothingUntilOneIsPicked()
+    public Task UserAndBranchReportsToastAndLoadNothingUntilOneIsPicked() => Phone.Run(async () =>
     {
         async Task Picked(string report, string toast, Func<ReportsViewModel, object> choice, params string[] rows)
         {
@@ -103,10 +95,10 @@ public class ReportsTests : AppTest
             "WATER | 50", "Total : 50");
         await Picked("Payments By User", "User name must be selected", r => r.Users.Single(u => u.user_name == "ann"),
             "ann | 150 | 0 | 150 | 0 | 0", "ann | 150 | 150 | 0 | 0 | 0", "Total : 300 | Cash : 150 | Mpesa : 150 | Card: 0 | Credit : 0");
-    }
+    });
 
     [Fact]
-    public async Task ProfitAndLossSumsItsRangeAndOpensAgain()
+    public Task ProfitAndLossSumsItsRangeAndOpensAgain() => Phone.Run(async () =>
     {
         var (page, _) = await Open("Profit & Loss");
         var pickers = Views<DatePicker>(page);
@@ -123,5 +115,5 @@ public class ReportsTests : AppTest
         var menu = Phone.CurrentPage();
         Find<Button>(menu, b => b.Text == "Profit & Loss").SendClicked();
         await Until(() => Phone.CurrentPage() is ProfitLossPage);
-    }
+    });
 }
