@@ -79,6 +79,17 @@ public class OrderTests : AppTest
         Find<Button>(popup, b => b.Text == button).SendClicked();
     }
 
+    /// <summary>Taps the draft with this number on the drafts list.</summary>
+    private async Task ReopenDraft(string number)
+    {
+        Order.GoToSummaryCommand.Execute(null);
+        await Until(() => Phone.CurrentPage() is LocalOrdersPage);
+        var drafts = (LocalOrdersViewModel)Phone.CurrentPage().BindingContext;
+        await Until(() => drafts.AppEntriesSummary.Any(d => d.OrderNumber == number));
+        Find<RadListView>(Phone.CurrentPage()).SendItemTapped(drafts.AppEntriesSummary.Single(d => d.OrderNumber == number));
+        await Until(() => Phone.CurrentPage() is CustomerOrderPage);
+    }
+
     private static List<OrderItems> DraftLines() => Connector.GetConnection().Table<OrderItems>().ToList();
 
     [Fact]
@@ -91,6 +102,19 @@ public class OrderTests : AppTest
 
         await PickCustomer("beta");
         Assert.Equal("C002", Order.SelectedCustomer.cust_account);
+
+        // Typing after Refresh filters the reloaded list: a customer just added on the server is found.
+        Data.Customers.Add(new server::MimeTor.Models.Customer { cust_account = "C004", cust_name = "Delta Deli" });
+        Order.ShowCustomersFindCommand.Execute(null);
+        await Until(() => Phone.CurrentPage() is CustomersFindPage);
+        var picker = (CustomersFindViewModel)Phone.CurrentPage().BindingContext;
+        await Until(() => picker.Customers.Count == 3);
+        picker.RefreshCommand.Execute(null);
+        await Until(() => picker.Customers.Count == 4);
+        Find<SearchBar>(Phone.CurrentPage()).Text = "delta";
+        Find<RadListView>(Phone.CurrentPage()).SendItemTapped(Assert.Single(picker.Customers));
+        await Until(() => Phone.CurrentPage() is CustomerOrderPage);
+        Assert.Equal("C004", Order.SelectedCustomer.cust_account);
     });
 
     [Fact]
@@ -130,12 +154,7 @@ public class OrderTests : AppTest
         // A new start shows an empty order; the draft comes back from the drafts list.
         await OpenOrder();
         Assert.Empty(Order.SelectedOrderItems);
-        Order.GoToSummaryCommand.Execute(null);
-        await Until(() => Phone.CurrentPage() is LocalOrdersPage);
-        var drafts = Phone.CurrentPage();
-        await Until(() => ((LocalOrdersViewModel)drafts.BindingContext).AppEntriesSummary.Count == 1);
-        Find<RadListView>(drafts).SendItemTapped(((LocalOrdersViewModel)drafts.BindingContext).AppEntriesSummary[0]);
-        await Until(() => Phone.CurrentPage() is CustomerOrderPage);
+        await ReopenDraft(number);
         Assert.Equal((number, "Gamma Mart", 120m), (Order.AppId, Order.SelectedCustomer.cust_name, Order.EnteredTotal));
         Assert.Equal("4 x 30", Assert.Single(Order.SelectedOrderItems).PriceLine);
 
@@ -146,6 +165,40 @@ public class OrderTests : AppTest
         await AddItem("salt", 1);
         Assert.NotEqual(number, Order.AppId);
         Assert.StartsWith("R7-0002/", Order.AppId);
+    });
+
+    [Fact]
+    public Task DraftsSharingAnItemKeepTheirOwnLinesAndAReopenedDraftSendsTheSumOfItsLines() => Phone.Run(async () =>
+    {
+        await OpenOrder();
+        await PickCustomer("alpha");
+        await AddItem("sugar", 1);
+        await AddItem("salt", 2);
+        Order.EditTaskCommand.Execute(Order.SelectedOrderItems.First(l => l.ItemName == "Salt"));
+        await EnterQuantity("Update", 5);
+        await Until(() => Order.EnteredTotal == 300);
+        var first = Order.AppId;
+
+        // After a restart a second draft takes both items, then drops one.
+        await OpenOrder();
+        await PickCustomer("beta");
+        await AddItem("salt", 1);
+        await AddItem("sugar", 3);
+        Order.DeleteTaskCommand.Execute(Order.SelectedOrderItems.First(l => l.ItemName == "Sugar"));
+        await Until(() => Order.SelectedOrderItems.Count == 1);
+        var second = Order.AppId;
+
+        await OpenOrder();
+        await ReopenDraft(first);
+        Assert.Equal(["1 x 150", "5 x 30"], Order.SelectedOrderItems.Select(l => l.PriceLine));
+        Assert.Equal(300, Order.EnteredTotal);
+        Order.SaveOrderLocalCommand.Execute(null);
+        await Until(() => Order.AppId == "0");
+        Assert.Equal(300, Data.Orders.Single(o => o.OrderNumber == first).OrderAmount);
+
+        await Order.CloseSavingCommand.ExecuteAsync(null);
+        await ReopenDraft(second);
+        Assert.Equal((30m, "1 x 30"), (Order.EnteredTotal, Assert.Single(Order.SelectedOrderItems).PriceLine));
     });
 
     [Fact]

@@ -148,6 +148,7 @@ namespace MimeTor.ViewModels
                 {
                     SelectedOrderItems.Remove(item.Value);
                     EnteredTotal = SelectedOrderItems.Sum(x => x.LineTotal);
+                    _ordersService.SaveOrderSummary(BuildOrderSummary());
                 });
             });
             _messenger.Register<DeleteAllMessagingHandler<ObservableCollection<OrderItems>>>(
@@ -331,6 +332,7 @@ namespace MimeTor.ViewModels
 
             //Re-calculate the Sum
             CalculateTotal();
+            _ordersService.SaveOrderSummary(BuildOrderSummary());
         }
 
         /// <summary>
@@ -437,7 +439,7 @@ namespace MimeTor.ViewModels
                 // The item is removed from the screen only after the stored line is deleted,
                 // through the Delete message handler. If the delete fails, the list stays as it
                 // is.
-                if (!_ordersService.DeleteOrderItems(obj.ItemId))
+                if (!_ordersService.DeleteOrderItems(obj.ItemId, obj.OrderNumber))
                 {
                     //Show Toast Here
                     await Snackbar.Make($"Unable to Remove ({obj.ItemName})", null, "Ok",

@@ -16,6 +16,7 @@ namespace MimeTor.ViewModels;
 public partial class CustomersFindViewModel : BaseViewModel
 {
     private ObservableCollection<Customer> _customersLocal = new();
+    private ObservableCollection<Customer> _customersFiltered;
     private readonly ICustomersService _customersService;
     private readonly IMessenger _messenger;
     private readonly IDbCustomersService _dbCustomersService;
@@ -113,9 +114,9 @@ public partial class CustomersFindViewModel : BaseViewModel
 
     private void FilterCustomers(string filterValue)
     {
-        // The first non-empty list seen here becomes the base for all later filtering, and an
+        // The list last loaded, rather than one this filter made, is the base for filtering, and an
         // empty filter restores that list.
-        if (!_customersLocal.Any()) _customersLocal = Customers;
+        if (Customers != _customersFiltered) _customersLocal = Customers;
 
         if (string.IsNullOrWhiteSpace(filterValue))
         {
@@ -127,7 +128,7 @@ public partial class CustomersFindViewModel : BaseViewModel
         var tempCustomer =
             _customersLocal.Where(x => x.cust_name.ToLower().Contains(filterValue.ToLower())).ToList();
 
-        Customers = new ObservableCollection<Customer>(tempCustomer);
+        Customers = _customersFiltered = new ObservableCollection<Customer>(tempCustomer);
     }
 
     [RelayCommand]

@@ -22,8 +22,8 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
     }
 
     /// <summary>
-    /// Item1 reports success, Item2 is true when an existing line for the same ItemId was updated
-    /// rather than inserted.
+    /// Item1 reports success, Item2 is true when the order's existing line for the same ItemId was
+    /// updated rather than inserted.
     /// </summary>
     public Tuple<bool, bool> SaveOrderItems(OrderItems item, string appId)
     {
@@ -33,9 +33,9 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
             // The generated number reads the counter without advancing it, so repeated calls give
             // the same number until SaveOrderSummary or ForwardNumber runs.
             item.OrderNumber =appId is "0" or null ? OrderNumber(_connection): appId;
-            // Matches on ItemId across all orders, not only the current OrderNumber, so one ItemId
-            // keeps a single line in the table.
-            var exist = _connection.FindWithQuery<OrderItems>("Select * from OrderItems where ItemId=?", item.ItemId);
+            // Matches on ItemId within the line's own order, so one ItemId keeps a single line per
+            // order.
+            var exist = _connection.FindWithQuery<OrderItems>("Select * from OrderItems where ItemId=? and OrderNumber=?", item.ItemId, item.OrderNumber);
 
             if (exist==null)
             {
@@ -135,12 +135,12 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
     }
 
-    public bool DeleteOrderItems(int itemId)
+    public bool DeleteOrderItems(int itemId, string orderNumber)
     {
         try
         {
             _connection = Connector.GetConnection();
-            _connection.Execute("delete from OrderItems where ItemId=?", itemId);
+            _connection.Execute("delete from OrderItems where ItemId=? and OrderNumber=?", itemId, orderNumber);
             _connection.Close();
             return true;
         }

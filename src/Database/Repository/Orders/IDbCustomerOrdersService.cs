@@ -15,7 +15,7 @@ public interface IDbCustomerOrdersService
     Tuple<bool,bool> SaveOrderItems(OrderItems item, string appId);
     bool SaveOrderSummary(OrderSummary summary);
     bool DeleteOrderItems();
-    bool DeleteOrderItems(int itemId);
+    bool DeleteOrderItems(int itemId, string orderNumber);
     bool DeleteOrderSummary(string orderNumber);
     Task<ObservableCollection<OrderItems>> OrderItemsItems(string orderNo);
     Task<OrderSummary> OrderSummary(string number);
