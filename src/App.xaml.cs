@@ -74,7 +74,7 @@ public partial class App : Application
     {
         var userTheme = Preferences.Get("theme", string.Empty);
 
-        if (string.IsNullOrEmpty(userTheme)||userTheme == "Dark")
+        if (string.IsNullOrEmpty(userTheme)||userTheme == "Light")
         {
             UserAppTheme = AppTheme.Light;
         }

@@ -14,11 +14,8 @@ namespace MimeTor
         public AppShell()
         {
             InitializeComponent();
-            // Registered here because these pages are not ShellContent items, so Shell cannot
-            // navigate to them by name otherwise.
-            Routing.RegisterRoute(nameof(CustomerOrderPage), typeof(CustomerOrderPage));
-            Routing.RegisterRoute(nameof(InventoriesPage), typeof(InventoriesPage));
-            Routing.RegisterRoute(nameof(CustomerListPage), typeof(CustomerListPage));
+            // The menus' pages get no global routes: AppConstant adds them as Shell items under
+            // these same route names, and a route may stand only once.
         }
 
         private void Button_OnClicked(object sender, EventArgs e)

@@ -33,6 +33,12 @@ public class OrderTests : AppTest
         Assert.Contains("Gamma Mart", details.GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text));
         Assert.Equal(["3 x 30 = 90", "1 x 150 = 150"], orders.SelectedOrderItems.Select(l => $"{l.PriceLine} = {l.LineTotal:0.##}"));
         Assert.Equal(240, orders.EnteredTotal);
+
+        // Back on the list, the same row taps again and opens its details once.
+        await Phone.Shell.Navigation.PopAsync();
+        Find<RadDataGrid>(page).SendSelectionChanged(order);
+        await Until(() => Phone.CurrentPage() is CustomerOrderDetailsPage);
+        Assert.Single(Phone.Shell.Navigation.NavigationStack.Skip(1));
     });
 
     private CustomerOrderViewModel Order => (CustomerOrderViewModel)Phone.Shell.CurrentPage.BindingContext;
@@ -72,7 +78,7 @@ public class OrderTests : AppTest
         await Shell.Current.Navigation.PopAsync();
     }
 
-    private static async Task EnterQuantity(string button, int quantity)
+    private static async Task EnterQuantity(string button, int? quantity)
     {
         var popup = await Phone.NextPopup();
         Find<RadNumericInput>(popup).Value = quantity;
@@ -115,6 +121,15 @@ public class OrderTests : AppTest
         Find<RadListView>(Phone.CurrentPage()).SendItemTapped(Assert.Single(picker.Customers));
         await Until(() => Phone.CurrentPage() is CustomerOrderPage);
         Assert.Equal("C004", Order.SelectedCustomer.cust_account);
+
+        // Nothing cached and the server down: the picker says why and stops its spinner.
+        Connector.GetConnection().DeleteAll<Customer>();
+        await Server.StopAsync();
+        Phone.Alerts.Clear();
+        Order.ShowCustomersFindCommand.Execute(null);
+        await Until(() => Phone.Alerts.Any());
+        Assert.StartsWith("Error: ", Phone.Alerts.Single());
+        Assert.False(picker.IsRefreshing);
     });
 
     [Fact]
@@ -137,9 +152,14 @@ public class OrderTests : AppTest
         await Until(() => Order.EnteredTotal == 450);
         Assert.Equal(5, DraftLines().Single(l => l.ItemName == "Salt").Qty);
 
+        // A cleared quantity changes nothing.
+        Order.EditTaskCommand.Execute(Order.SelectedOrderItems.First(l => l.ItemName == "Salt"));
+        await EnterQuantity("Update", null);
+        Assert.Equal((450m, 5m), (Order.EnteredTotal, DraftLines().Single(l => l.ItemName == "Salt").Qty));
+
         Order.DeleteTaskCommand.Execute(Order.SelectedOrderItems.First(l => l.ItemName == "Sugar"));
         await Until(() => Order.SelectedOrderItems.Count == 1);
-        Assert.Equal(150, Order.EnteredTotal);
+        Assert.Equal((150m, 1), (Order.EnteredTotal, Order.ItemsCount));
         Assert.Equal("Salt", Assert.Single(DraftLines()).ItemName);
     });
 
@@ -212,6 +232,11 @@ public class OrderTests : AppTest
         await AddItem("sugar", 2);
         await AddItem("salt", 10);
         var number = Order.AppId;
+
+        // A search shows some lines; the total and the send still cover the whole order.
+        Find<SearchBar>(Phone.CurrentPage()).Text = "salt";
+        await Until(() => Order.SelectedOrderItems.Count == 1);
+        Assert.Equal(600, Order.EnteredTotal);
         Order.SaveOrderLocalCommand.Execute(null);
         await Until(() => Order.AppId == "0");
         Assert.IsType<SavingPage>(Phone.CurrentPage());

@@ -32,6 +32,7 @@ public class ServiceTests : AppTest
             new StockItem { stock_itemid = 3, stk_code = "S3", stk_description = "Rice", uom = "KG", quantity = 5, stk_sale_price_one = 200 }]);
         Assert.Equal((true, "Saved 2 stock items (1 added, 1 replaced)."), (saved.Item1, saved.Item2));
         Assert.Equal(["Sugar", "Sea Salt", "Rice"], Data.StockItems.Select(i => i.stk_description));
+        Assert.False((await inventory.SaveUpdateInventory([new StockItem { stock_itemid = 4 }])).Item1);
         Assert.Equal("Saved 1 units (1 added, 0 replaced).",
             (await inventory.SaveUnits([new Unit { id_unit = 2, uom = "Packet", unit_symbol = "PKT" }])).Item2);
         Assert.Equal(["KG", "PKT"], (await inventory.GetUnits()).Select(u => u.unit_symbol));

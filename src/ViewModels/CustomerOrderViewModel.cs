@@ -84,6 +84,7 @@ namespace MimeTor.ViewModels
         }
 
         private ObservableCollection<OrderItems> _itemsClone = new();
+        private ObservableCollection<OrderItems> _itemsFiltered;
 
         [RelayCommand]
         public async Task DeleteOrder()
@@ -146,8 +147,10 @@ namespace MimeTor.ViewModels
             {
                 MainThread.BeginInvokeOnMainThread(() =>
                 {
+                    ShowAllItems();
                     SelectedOrderItems.Remove(item.Value);
                     EnteredTotal = SelectedOrderItems.Sum(x => x.LineTotal);
+                    Count();
                     _ordersService.SaveOrderSummary(BuildOrderSummary());
                 });
             });
@@ -199,6 +202,7 @@ namespace MimeTor.ViewModels
             // An AppId of "0" or null means no order is open yet, so the first added item takes a
             // fresh id from OrderingId. Later items reuse that id, which keeps all lines under one
             // order number.
+            ShowAllItems();
             AppId = AppId is "0" or null ? _ordersService.OrderingId() : AppId;
             var newItem = item.Value;
             OrderItems items = BuildOrderItem(newItem);
@@ -291,6 +295,7 @@ namespace MimeTor.ViewModels
             // once a customer is chosen. Count runs first, so the picker receives the current
             // number of lines.
             if (ValidateCustomer()) return;
+            ShowAllItems();
             Count();
             await Shell.Current.Navigation.PushAsync(new InventoryFindPage(_inventoryListViewModel, _messenger,
                 _dbInventoryService, ItemsCount));
@@ -307,8 +312,9 @@ namespace MimeTor.ViewModels
             }
 
             // Example: lines of 2 x 3.50 and 1 x 10 give LineTotal values of 7 and 10, so
-            // EnteredTotal becomes 17.
-            EnteredTotal = SelectedOrderItems.Sum(x => x.LineTotal);
+            // EnteredTotal becomes 17. While a search shows some lines, the total is still that of
+            // the whole order.
+            EnteredTotal = (SelectedOrderItems == _itemsFiltered ? _itemsClone : SelectedOrderItems).Sum(x => x.LineTotal);
             OnPropertyChanged(nameof(EnteredTotal));
         }
 
@@ -319,6 +325,7 @@ namespace MimeTor.ViewModels
         /// </summary>
         private void ExecuteUpdateItem(OrderItems item)
         {
+            ShowAllItems();
             OrderItems obj = SelectedOrderItems.FirstOrDefault(x => x.ItemId == item.ItemId);
             if (obj == null) return;
             int index = SelectedOrderItems.IndexOf(obj);
@@ -365,15 +372,14 @@ namespace MimeTor.ViewModels
         }
 
         /// <summary>
-        /// Each search reloads the stored lines for the current order before filtering. The first
-        /// call keeps the loaded list in _itemsClone, and later calls swap SelectedOrderItems for
-        /// the freshly loaded list.
+        /// Each search reloads the stored lines for the current order before filtering, and keeps
+        /// that whole list in _itemsClone while the filtered lines are shown.
         /// </summary>
         private async void Search(object? obj)
         {
             var k = await GetOrdered();
             if (_itemsClone.Any())
-                SelectedOrderItems = k.Item1;
+                _itemsClone = SelectedOrderItems = k.Item1;
             else
                 _itemsClone = SelectedOrderItems;
 
@@ -406,14 +412,26 @@ namespace MimeTor.ViewModels
         /// <summary>
         /// The UI receives a new collection wrapping the items. The message is picked up by this
         /// view model's own SearchMessagingHandler registration, which sets SelectedOrderItems to
-        /// the filtered list.
+        /// the filtered list until ShowAllItems puts the whole order back.
         /// </summary>
         private void LocalFilter(IEnumerable<OrderItems> items)
         {
             //Send Messager To the UI To Refresh Items Based On The Quantity Search
             _messenger.Send(
                 new SearchMessagingHandler<ObservableCollection<OrderItems>>(
-                    new ObservableCollection<OrderItems>(items)));
+                    _itemsFiltered = new ObservableCollection<OrderItems>(items)));
+        }
+
+        /// <summary>
+        /// Puts the whole order back in place of a search's filtered lines and clears the search,
+        /// so a change, the count and a send cover every line.
+        /// </summary>
+        private void ShowAllItems()
+        {
+            if (SelectedOrderItems != _itemsFiltered) return;
+            SelectedOrderItems = _itemsClone;
+            _filterValue = null;
+            OnPropertyChanged(nameof(FilterValue));
         }
 
         private async void OnEditQuantity(OrderItems obj)
@@ -472,6 +490,7 @@ namespace MimeTor.ViewModels
         /// </summary>
         private void RemoveAllItems()
         {
+            ShowAllItems();
             SelectedOrderItems.Clear();
             EnteredTotal = 0;
             EnteredQty = 0;
@@ -491,6 +510,7 @@ namespace MimeTor.ViewModels
             IsRefreshing = true;
             Message = "Processing Order...";
             SaveOrderText = "Saving Order..Wait..";
+            ShowAllItems();
             // An empty order never reaches the server. Every exit path resets SaveOrderText and
             // IsRefreshing so the button can be used again.
             if (SelectedOrderItems.Any())

@@ -139,7 +139,17 @@ public partial class CustomersFindViewModel : BaseViewModel
         // A zero count falls back to 50. With 120 customers returned, only the first 50 are shown
         // and cached.
         if (_loaded == 0) _loaded = 50;
-        var _customersTask = await _customersService.GetCustomers();
+        IEnumerable<Customer> _customersTask;
+        try
+        {
+            _customersTask = await _customersService.GetCustomers();
+        }
+        catch (Exception e)
+        {
+            IsRefreshing = false;
+            await _notify.ShowAlertAsync("Error", e.Message, "OK");
+            return;
+        }
         var customerListTable = _customersTask.Take(_loaded).ToList();
         Customers = new ObservableCollection<Customer>(customerListTable);
         IsRefreshing = false;

@@ -33,13 +33,14 @@ public partial class MainPage : ContentPage
     
     private async void RadDataGrid_OnSelectionChanged(object sender, DataGridSelectionChangedEventArgs e)
     {
-       
-        RadDataGrid.SelectAll();
+        // Clearing the selection lets the same row be tapped again; it raises this handler once
+        // more with nothing added, which opens nothing.
+        RadDataGrid.DeselectAll();
       
-        if (e.AddedItems != null )
-            _viewModel?.ViewDetails(e.AddedItems.First() as TblOrderSalesSummary);
+        if (e.AddedItems?.FirstOrDefault() is not TblOrderSalesSummary order)
+            return;
+        _viewModel?.ViewDetails(order);
 
-        // Runs even when AddedItems is null.
         await _viewModel?.ViewDetailsPage();
 
     }

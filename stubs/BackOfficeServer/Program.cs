@@ -102,6 +102,8 @@ namespace BackOfficeServer
             app.MapGet("api/inventory/getall/{filter}/v1", (string filter) => d.StockItems.Where(i => Has(i.stk_description, filter)).Select(i => (StockItem)i));
             app.MapPost("api/inventory/insert/v1", (List<StockEntry> items) =>
             {
+                if (items.Any(i => string.IsNullOrWhiteSpace(i.stk_description)))
+                    return Results.Json("Every stock item needs a description.", statusCode: 400);
                 int replaced = 0;
                 foreach (var item in items)
                 {

@@ -23,10 +23,10 @@ namespace MimeTor.Services.Customers
 
         public async Task<IEnumerable<Customer>> GetCustomers(string filter)
         {
-            // ToLower uses the current culture. A null filter stays null and leaves an empty path
-            // segment. The filter is inserted into the path unescaped.
+            // ToLower uses the current culture. A null filter leaves an empty path segment. The
+            // filter is escaped for the path.
             filter = filter?.ToLower();
-            var response = await _client.GetAsync($"api/customer/byname/{filter}/v1");
+            var response = await _client.GetAsync($"api/customer/byname/{Uri.EscapeDataString(filter ?? "")}/v1");
 
             return await response.Content.ReadFromJsonAsync<IEnumerable<Customer>>();
         }

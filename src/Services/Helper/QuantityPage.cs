@@ -60,9 +60,9 @@ public sealed class QuantityPage : Popup
 
         qtyButton.Clicked += (sender, e) =>
         {
-            // The value goes through a string and back to decimal. An empty input gives an empty
-            // string, and Convert.ToDecimal would throw on it.
-            UpdateQtyValue(qtyTxt.Value.ToString());
+            // The value goes through a string and back to decimal. An empty input gives null,
+            // which closes the popup like Cancel.
+            UpdateQtyValue(qtyTxt.Value?.ToString());
         };
         cancelButton.Clicked += OnCancelButtonOnClicked;
 
@@ -118,9 +118,9 @@ public sealed class QuantityPage : Popup
 
     private void UpdateQtyValue(string? qtyTxtText)
     {
-        // This is an exact, case-sensitive match on the caption. Any other caption skips the
-        // update and only returns the text.
-        if (_text == "Update")
+        // This is an exact, case-sensitive match on the caption. Any other caption, or an empty
+        // input, skips the update and only returns the text.
+        if (_text == "Update" && qtyTxtText != null)
         {
             // The quantity is set before the message is sent, so receivers read the new value from
             // the item.

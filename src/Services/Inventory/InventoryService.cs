@@ -13,8 +13,8 @@ public class InventoryService : IInventoryService
     }
 
     /// <summary>
-    /// Item1 is always true; Item2 is the body read as a JSON string, or empty when that string is
-    /// null.
+    /// Item1 tells whether the server took the save; Item2 is the body read as a JSON string, or
+    /// empty when that string is null.
     /// </summary>
     public async Task<Tuple<bool, string>> SaveUpdateInventory(List<StockItem> items)
     {
@@ -22,7 +22,7 @@ public class InventoryService : IInventoryService
 
         var message = await response.Content.ReadFromJsonAsync<string>();
 
-        return new Tuple<bool, string>(true, message ?? "");
+        return new Tuple<bool, string>(response.IsSuccessStatusCode, message ?? "");
     }
 
     public async Task<Tuple<bool, string>> SaveUnits(List<Unit> units)
@@ -33,7 +33,7 @@ public class InventoryService : IInventoryService
         // object.
         var message = await response.Content.ReadFromJsonAsync<string>();
 
-        return new Tuple<bool, string>(true, message ?? "");
+        return new Tuple<bool, string>(response.IsSuccessStatusCode, message ?? "");
     }
 
     public async Task<IEnumerable<StockItem>> GetStockItems()
@@ -46,10 +46,10 @@ public class InventoryService : IInventoryService
 
     public async Task<IEnumerable<StockItem>> GetStockItems(string filter)
     {
-        // Lowercased before it goes into the path; a null filter stays null and leaves that
-        // segment empty.
+        // Lowercased and escaped before it goes into the path; a null filter leaves that segment
+        // empty.
         filter = filter?.ToLower();
-        var response = await _client.GetAsync($"api/inventory/getall/{filter}/v1");
+        var response = await _client.GetAsync($"api/inventory/getall/{Uri.EscapeDataString(filter ?? "")}/v1");
 
         return await response.Content.ReadFromJsonAsync<IEnumerable<StockItem>>();
     }

@@ -93,13 +93,15 @@ public class DbCustomersService : IDbCustomersService
     }
 
     /// <summary>
-    /// Prefix match on the name, returning the first hit or null; the connection is left open.
+    /// Prefix match on the name, returning the first hit or null.
     /// </summary>
     public async Task<TempCustomer> GetTempCustomerAsync(string name)
     {
         var connection = GetConnectionAsync();
-        return await connection.FindWithQueryAsync<TempCustomer>(
+        var customer = await connection.FindWithQueryAsync<TempCustomer>(
             "Select * from TempCustomer where CustomerName LIKE ? || '%'", name);
+        await connection.CloseAsync();
+        return customer;
     }
 
     /// <summary>

@@ -57,6 +57,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
         catch (Exception exception)
         {
+            _connection?.Close();
             ExceptionDisplay(exception);
             return Tuple.Create(false, false);
         }
@@ -92,6 +93,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
         catch (Exception exception)
         {
+            _connection?.Close();
             ExceptionDisplay(exception);
             return false;
         }
@@ -130,6 +132,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
         catch (Exception exception)
         {
+            _connection?.Close();
             ExceptionDisplay(exception);
             return false;
         }
@@ -146,6 +149,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
         catch (Exception exception)
         {
+            _connection?.Close();
             ExceptionDisplay(exception);
             return false;
         }
@@ -167,6 +171,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
         catch (Exception exception)
         {
+            _connection?.Close();
             ExceptionDisplay(exception);
             return false;
         }
@@ -201,6 +206,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
         catch (Exception exception)
         {
+            _connection?.Close();
             ExceptionDisplay(exception);
             return new ObservableCollection<OrderSummary>();
         }
@@ -223,12 +229,13 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
 
     /// <summary>
     /// Format prefix-NNNN/ddMMyy, e.g. appId "R7" with counter 12 on 5 March 2024 gives
-    /// "R7-0012/050324"; an empty or blank appId becomes "O". The connection opened here is not
-    /// closed.
+    /// "R7-0012/050324"; an empty or blank appId becomes "O".
     /// </summary>
     public string OrderingId()
     {
-        var model = OnNumbering(Connector.GetConnection());
+        var connection = Connector.GetConnection();
+        var model = OnNumbering(connection);
+        connection.Close();
         var appId = Preferences.Get("appId","");
         if (string.IsNullOrWhiteSpace(appId)) appId = "O";
         var id = $"{appId}-{model.OrderNumber:D4}/{DateTime.Now:ddMMyy}";

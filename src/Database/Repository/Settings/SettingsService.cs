@@ -56,7 +56,7 @@ public class SettingsService:ISettingsService
             setting.Id = prevSettings.Id;
             _connection.Update(setting);
             _connection.Close();
-            _notifyService.ShowAlert("Error","Settings updated Successfully","OK");
+            _notifyService.ShowAlert("Success","Settings updated Successfully","OK");
             return true;
         }
     }

@@ -34,7 +34,10 @@ public class RadDataGrid : ContentView
         Content = new ScrollView { Content = _rows };
     }
 
-    /// <summary>Raised when a tap or <see cref="SelectAll"/> adds items to the selection.</summary>
+    /// <summary>
+    /// Raised when a tap or <see cref="SelectAll"/> adds items to the selection, and when
+    /// <see cref="DeselectAll"/> empties it (then with no added items).
+    /// </summary>
     public event EventHandler<DataGridSelectionChangedEventArgs>? SelectionChanged;
 
     public IEnumerable? ItemsSource
@@ -106,6 +109,16 @@ public class RadDataGrid : ContentView
             SelectedItems.Add(item);
         SelectedItem = added[^1];
         SelectionChanged?.Invoke(this, new DataGridSelectionChangedEventArgs(added));
+    }
+
+    /// <summary>Clears the selection, and raises <see cref="SelectionChanged"/> when anything was selected.</summary>
+    public void DeselectAll()
+    {
+        if (SelectedItems.Count == 0)
+            return;
+        SelectedItems.Clear();
+        SelectedItem = null;
+        SelectionChanged?.Invoke(this, new DataGridSelectionChangedEventArgs([]));
     }
 
     /// <summary>
