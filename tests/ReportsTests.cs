@@ -100,7 +100,7 @@ public class ReportsTests : AppTest
     [Fact]
     public Task ProfitAndLossSumsItsRangeAndOpensAgain() => Phone.Run(async () =>
     {
-        var (page, _) = await Open("Profit & Loss");
+        var (page, reports) = await Open("Profit & Loss");
         var pickers = Views<DatePicker>(page);
         pickers[0].Date = new DateTime(2024, 3, 4);
         pickers[1].Date = new DateTime(2024, 3, 5);
@@ -114,6 +114,36 @@ public class ReportsTests : AppTest
         await Phone.Shell.Navigation.PopAsync();
         var menu = Phone.CurrentPage();
         Find<Button>(menu, b => b.Text == "Profit & Loss").SendClicked();
-        await Until(() => Phone.CurrentPage() is ProfitLossPage);
+        await Until(() => Phone.CurrentPage() is ProfitLossPage && !reports.IsRefreshing);
+
+        // A refresh that fails is shown and stops the spinner.
+        await Server.StopAsync();
+        Find<ImageButton>(Phone.CurrentPage()).SendClicked();
+        await Until(() => Phone.Alerts.Count > 0 && !reports.IsRefreshing);
+        Assert.All(Phone.Alerts, alert => Assert.StartsWith("error: ", alert));
+    });
+
+    [Fact]
+    public Task LoadsThatFailAreShownAndStopTheirSpinners() => Phone.Run(async () =>
+    {
+        StartWith("OW1", "PosSales");
+        Find<Button>(Phone.CurrentPage(), b => b.Text == "LET'S START").SendClicked();
+        await Until(() => Phone.CurrentPage() is DashboardPage);
+        var dashboard = (DashboardViewModel)Phone.CurrentPage().BindingContext;
+        await Until(() => dashboard.DailyTotalVms != null && !dashboard.IsRefreshing && !dashboard.IsRefreshingChart);
+        await Server.StopAsync();
+
+        // The menu's users, branches and stores each show their failure; one failing stops none.
+        await Phone.Shell.GoToAsync("//ReportDashBoardPage");
+        var menu = Phone.CurrentPage();
+        var reports = (ReportsViewModel)menu.BindingContext;
+        await Until(() => Phone.Alerts.Count == 3);
+        Assert.All(Phone.Alerts, alert => Assert.StartsWith("error: ", alert));
+
+        // The report's first load, then its refresh arrow.
+        Find<Button>(menu, b => b.Text == "Sales Summary").SendClicked();
+        await Until(() => Phone.Alerts.Count == 4 && !reports.IsRefreshing);
+        Find<ImageButton>(Phone.CurrentPage()).SendClicked();
+        await Until(() => Phone.Alerts.Count == 5 && !reports.IsRefreshing);
     });
 }

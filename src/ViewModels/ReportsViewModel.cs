@@ -48,8 +48,7 @@ public partial class ReportsViewModel : ReportBaseViewModel
         // Both ends of the range start at now, which is a one-day range once .Date is applied.
         DateRequest = new DateRequestD() { DateFrom = DateTime.Now, DateTo = DateTime.Now };
         // LoadInitialData is async void, so the constructor returns before users, locations and
-        // stores arrive, and nothing here awaits it. An exception from it is not handled inside it
-        // either.
+        // stores arrive, and nothing here awaits it. Each load shows its own failure.
         LoadInitialData();
     }
     private async Task LoadStores()
@@ -64,6 +63,7 @@ public partial class ReportsViewModel : ReportBaseViewModel
         {
 
             Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
             // A failed load replaces the list with an empty one, so the store picker shows
             // nothing.
             Stores = new ObservableCollection<Stores>();
@@ -81,6 +81,7 @@ public partial class ReportsViewModel : ReportBaseViewModel
         {
 
             Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
             // A failed load replaces the list with an empty one, so the location picker shows
             // nothing.
             Locations = new ObservableCollection<Locations>();
@@ -89,8 +90,16 @@ public partial class ReportsViewModel : ReportBaseViewModel
 
     private async Task LoadUsersList()
     {
-        var objectCollection = await _reportsService.GetUsersAsync();
-        Users = new ObservableCollection<User>(objectCollection);
+        try
+        {
+            var objectCollection = await _reportsService.GetUsersAsync();
+            Users = new ObservableCollection<User>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
     }
 
     [RelayCommand]
@@ -105,10 +114,18 @@ public partial class ReportsViewModel : ReportBaseViewModel
         // finishes first clears it for all.
         IsRefreshing = true;
 
-        var objectCollection = await BuildSalesSummaries();
-        // A new collection is assigned rather than the old one being mutated, so the property
-        // setter raises the change for the bound list.
-        SaleSummaries = new ObservableCollection<SaleSummary>(objectCollection);
+        try
+        {
+            var objectCollection = await BuildSalesSummaries();
+            // A new collection is assigned rather than the old one being mutated, so the property
+            // setter raises the change for the bound list.
+            SaleSummaries = new ObservableCollection<SaleSummary>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
         IsRefreshing = false;
     }
 
@@ -148,8 +165,16 @@ public partial class ReportsViewModel : ReportBaseViewModel
     {
         IsSalesPaymentDateRefreshing = true;
 
-        var objectCollection = await _reportsService.SalesPaymentByDate(SalesDate.ToString("yyyy-MM-dd"));
-        SalesPaymentDate = new ObservableCollection<Tblpaidvia>(objectCollection);
+        try
+        {
+            var objectCollection = await _reportsService.SalesPaymentByDate(SalesDate.ToString("yyyy-MM-dd"));
+            SalesPaymentDate = new ObservableCollection<Tblpaidvia>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsSalesPaymentDateRefreshing = false;
     }
@@ -173,13 +198,21 @@ public partial class ReportsViewModel : ReportBaseViewModel
 
         IsSalesPaymentUserRefreshing = true;
 
-        var objectCollection = await _reportsService
-            .SalesPaymentByUser(
-            SalesDate.ToString("yyyy-MM-dd"),
-            SelectedUser.user_name
-            );
+        try
+        {
+            var objectCollection = await _reportsService
+                .SalesPaymentByUser(
+                SalesDate.ToString("yyyy-MM-dd"),
+                SelectedUser.user_name
+                );
 
-        SalesPaymentUser = new ObservableCollection<Tblpaidvia>(objectCollection);
+            SalesPaymentUser = new ObservableCollection<Tblpaidvia>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsSalesPaymentUserRefreshing = false;
     }
@@ -194,12 +227,20 @@ public partial class ReportsViewModel : ReportBaseViewModel
     {
         IsSalesByItemsAllRefreshing = true;
 
-        var objectCollection = await _reportsService
-            .SalesItemViewAllByDate(
-            SalesDate.ToString("yyyy-MM-dd")
-            );
+        try
+        {
+            var objectCollection = await _reportsService
+                .SalesItemViewAllByDate(
+                SalesDate.ToString("yyyy-MM-dd")
+                );
 
-        SalesItemViewAll = new ObservableCollection<SalesItemView>(objectCollection);
+            SalesItemViewAll = new ObservableCollection<SalesItemView>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsSalesByItemsAllRefreshing = false;
     }
@@ -221,13 +262,21 @@ public partial class ReportsViewModel : ReportBaseViewModel
 
         IsSalesByItemsLocationRefreshing = true;
 
-        var objectCollection = await _reportsService
-            .SalesItemViewLocationByDate(
-            SalesDate.ToString("yyyy-MM-dd"),
-            SelectedLocation.id_location
-            );
+        try
+        {
+            var objectCollection = await _reportsService
+                .SalesItemViewLocationByDate(
+                SalesDate.ToString("yyyy-MM-dd"),
+                SelectedLocation.id_location
+                );
 
-        SalesItemViewLocation = new ObservableCollection<SalesItemView>(objectCollection);
+            SalesItemViewLocation = new ObservableCollection<SalesItemView>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsSalesByItemsLocationRefreshing = false;
     }
@@ -274,14 +323,22 @@ public partial class ReportsViewModel : ReportBaseViewModel
     {
         IsRefreshing = true;
 
-        // This overload takes only the date and covers all locations. The overload below adds a
-        // location id.
-        var objectCollection = await _reportsService
-            .GetItemsProfit(
-            SalesDate.ToString("yyyy-MM-dd")
-            );
+        try
+        {
+            // This overload takes only the date and covers all locations. The overload below adds a
+            // location id.
+            var objectCollection = await _reportsService
+                .GetItemsProfit(
+                SalesDate.ToString("yyyy-MM-dd")
+                );
 
-        ReportsSalesByItemProfit = new ObservableCollection<ReportsSalesByItemProfit>(objectCollection);
+            ReportsSalesByItemProfit = new ObservableCollection<ReportsSalesByItemProfit>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsRefreshing = false;
     }
@@ -310,13 +367,21 @@ public partial class ReportsViewModel : ReportBaseViewModel
 
         IsRefreshing = true;
 
-        var objectCollection = await _reportsService
-            .GetItemsProfit(
-            SalesDate.ToString("yyyy-MM-dd"),
-            SelectedLocation.id_location
-            );
+        try
+        {
+            var objectCollection = await _reportsService
+                .GetItemsProfit(
+                SalesDate.ToString("yyyy-MM-dd"),
+                SelectedLocation.id_location
+                );
 
-        ReportsSalesByItemProfit = new ObservableCollection<ReportsSalesByItemProfit>(objectCollection);
+            ReportsSalesByItemProfit = new ObservableCollection<ReportsSalesByItemProfit>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsRefreshing = false;
     }
@@ -337,12 +402,20 @@ public partial class ReportsViewModel : ReportBaseViewModel
     {
         IsRefreshing = true;
 
-        var objectCollection = await _reportsService
-            .GetExpenses(
-            SalesDate.ToString("yyyy-MM-dd")
-            );
+        try
+        {
+            var objectCollection = await _reportsService
+                .GetExpenses(
+                SalesDate.ToString("yyyy-MM-dd")
+                );
 
-        Expenses = new ObservableCollection<tblExpenses>(objectCollection);
+            Expenses = new ObservableCollection<tblExpenses>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsRefreshing = false;
     }
@@ -371,13 +444,21 @@ public partial class ReportsViewModel : ReportBaseViewModel
 
         IsRefreshing = true;
 
-        var objectCollection = await _reportsService
-            .GetExpensesByLocation(
-            SalesDate.ToString("yyyy-MM-dd"),
-            SelectedLocation.id_location
-            );
+        try
+        {
+            var objectCollection = await _reportsService
+                .GetExpensesByLocation(
+                SalesDate.ToString("yyyy-MM-dd"),
+                SelectedLocation.id_location
+                );
 
-        Expenses = new ObservableCollection<tblExpenses>(objectCollection);
+            Expenses = new ObservableCollection<tblExpenses>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsRefreshing = false;
     }
@@ -484,8 +565,8 @@ public partial class ReportsViewModel : ReportBaseViewModel
             // the first such row.
             plobj.ExpensesList = new ObservableCollection<PlViewModel>(objectCollection.Where(x => x.TYPE == "EXPENSES").ToList());
 
-            // This is reached only when no exception was thrown. The catch blocks do not reset
-            // IsRefreshing.
+            // This is reached only when no exception was thrown. The catch blocks reset
+            // IsRefreshing themselves.
             IsRefreshing = false;
 
             // The whole object is built first and assigned in one step, so the page gets a single
@@ -495,12 +576,14 @@ public partial class ReportsViewModel : ReportBaseViewModel
         catch (NullReferenceException ex)
         {
             Console.WriteLine(ex);
+            IsRefreshing = false;
             await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
 
         }
         catch (Exception ex)
         {
             Console.WriteLine(ex);
+            IsRefreshing = false;
             await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
 
         }
@@ -536,10 +619,18 @@ public partial class ReportsViewModel : ReportBaseViewModel
     {
 
         IsPurchaseSummaryRefreshing = true;
-        // Purchases come from the purchase service, keyed by the same SalesDate as the sales
-        // reports.
-        var objectCollection = await _purchaseService.GetPurchasesummaryViewModel(SalesDate.ToString("yyyy-MM-dd"));
-        Purchasesummary = new ObservableCollection<PurchasesummaryViewModel>(objectCollection);
+        try
+        {
+            // Purchases come from the purchase service, keyed by the same SalesDate as the sales
+            // reports.
+            var objectCollection = await _purchaseService.GetPurchasesummaryViewModel(SalesDate.ToString("yyyy-MM-dd"));
+            Purchasesummary = new ObservableCollection<PurchasesummaryViewModel>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsPurchaseSummaryRefreshing = false;
     }
@@ -555,10 +646,18 @@ public partial class ReportsViewModel : ReportBaseViewModel
 
         IsPurchasedItemsRefreshing = true;
 
-        // Purchased items use the same SalesDate key as the purchase summary.
-        var objectCollection = await _purchaseService.GetPurchaseitemViewModel(SalesDate.ToString("yyyy-MM-dd"));
+        try
+        {
+            // Purchased items use the same SalesDate key as the purchase summary.
+            var objectCollection = await _purchaseService.GetPurchaseitemViewModel(SalesDate.ToString("yyyy-MM-dd"));
 
-        PurchaseItem = new ObservableCollection<PurchaseItemViewModel>(objectCollection);
+            PurchaseItem = new ObservableCollection<PurchaseItemViewModel>(objectCollection);
+        }
+        catch (Exception ex)
+        {
+            Console.WriteLine(ex);
+            await Shell.Current.DisplayAlert("error", ex.Message, "Ok");
+        }
 
         IsPurchasedItemsRefreshing = false;
     }
@@ -570,8 +669,8 @@ public partial class ReportsViewModel : ReportBaseViewModel
         Users = new ObservableCollection<User>();
         Locations = new ObservableCollection<Locations>();
 
-        // The loads run one after another: users, then locations, then stores. LoadUsersList has
-        // no try/catch, so its exception ends the sequence before the other two lists load.
+        // The loads run one after another: users, then locations, then stores. Each catches its
+        // own failure, so a failed list does not stop the next.
         await LoadUsersList();
         await LoadLocationsList();
         await LoadStores();

@@ -40,8 +40,8 @@ public partial class ExpensesPage : ContentPage
     {
         try
         {
-            // The busy indicator clears only after a successful load; if ExpensesListAll throws,
-            // IsRefreshing stays true.
+            // ExpensesListAll shows its own failure and returns, so the busy indicator clears after
+            // a failed load too.
             _viewModel.IsRefreshing = true;
             var selectedDate = ((DatePicker)sender)?.Date;
             // A null Date falls back to today at midnight.

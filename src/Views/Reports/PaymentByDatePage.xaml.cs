@@ -21,8 +21,7 @@ public partial class PaymentByDatePage : ContentPage
         base.OnAppearing();
         try
         {
-            // Load starts five seconds after the page appears; exceptions from it are only written
-            // to the console.
+            // Load starts five seconds after the page appears; a failed load shows its own alert.
             await Task.Delay(TimeSpan.FromSeconds(5));
             await _viewModel?.LoadSalesPaymentByDate();
 
@@ -38,8 +37,8 @@ public partial class PaymentByDatePage : ContentPage
 
         try
         {
-            // Busy flag is set before the reload and cleared only when it completes; a throw
-            // leaves the indicator showing.
+            // Busy flag is set before the reload and cleared when it completes; a failed load shows
+            // its own alert and completes too.
             _viewModel.IsSalesPaymentDateRefreshing = true;
             _viewModel.SalesDate = ((DatePicker)sender)?.Date ?? DateTime.Now.Date;
           await _viewModel?.LoadSalesPaymentByDate();

@@ -15,8 +15,8 @@ public partial class PaymentByUserPage
     }
 
     /// <summary>
-    /// Exceptions escaping an async void handler would end the app, so the load is wrapped and
-    /// errors are only written to the console.
+    /// Exceptions escaping an async void handler would end the app, so the load is wrapped; a
+    /// failed load shows its own alert.
     /// </summary>
     protected override async void OnAppearing()
     {

@@ -42,7 +42,7 @@ public partial class PurchasedItemsPage : ContentPage
             // A null date falls back to today at midnight.
             _viewModel.SalesDate = dateSelected ?? DateTime.Now.Date;
             await _viewModel?.LoadPurchasesItems();
-            // IsRefreshing stays true when the load throws.
+            // A failed load shows its own alert and returns, so this runs then too.
             if (_viewModel != null)
             {
                 _viewModel.IsRefreshing = false;

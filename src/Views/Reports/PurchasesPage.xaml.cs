@@ -37,8 +37,8 @@ public partial class PurchasesPage : ContentPage
         try
         {
             
-            // The refresh indicator is cleared only after a successful load; if the load throws,
-            // it stays on.
+            // The refresh indicator is cleared after the load; a failed load shows its own alert
+            // and clears it too.
             _viewModel.IsRefreshing = true;
             var dt = (sender as DatePicker)?.Date;
             // With no picker date, falls back to today at midnight.
