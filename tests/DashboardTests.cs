@@ -19,8 +19,8 @@ public class DashboardTests : AppTest
 
         Find<DatePicker>(page).Date = new DateTime(2024, 3, 5);
         await Until(() => dashboard.DailyTotalVms[0].sales_date == "2024-03-04");
-        Assert.Equal(["Mar/Tue's Sales", "Sales: 600", "Clients: 3", "Cash: 250", "M-Pesa: 150", "Credit: 200",
-            "Credit Paid In: 120", "Mar/Tue's Purchases", "Purchases: 1,000", "Stock Value", "Cost: 2,000", "Selling: 3,000"],
+        Assert.Equal(["Mar/05's Sales", "Sales: 600", "Clients: 3", "Cash: 250", "M-Pesa: 150", "Credit: 200",
+            "Credit Paid In: 120", "Mar/05's Purchases", "Purchases: 1,000", "Stock Value", "Cost: 2,000", "Selling: 3,000"],
             page.GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text).Take(12));
         Assert.Equal(["Millers 1000"], dashboard.Purchasesummary.Select(p => $"{p.supplier_name} {p.purchases_amount}"));
         Assert.Equal(["Mar 2024 900"], dashboard.AnnualMonthTotalVms.Where(m => m.amount != 0).Select(m => $"{m.monthYear} {m.amount}"));

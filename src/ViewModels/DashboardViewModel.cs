@@ -38,6 +38,7 @@ public partial class DashboardViewModel : DashboardBaseViewModel
         catch (Exception exception)
         {
             Console.WriteLine(exception);
+            MainThread.BeginInvokeOnMainThread(() => Shell.Current.DisplayAlert("error", exception.Message, "Ok"));
             IsRefreshingChart = false;
         }
     }
@@ -61,6 +62,7 @@ public partial class DashboardViewModel : DashboardBaseViewModel
         {
             IsRefreshing = false;
             Console.WriteLine(exception);
+            MainThread.BeginInvokeOnMainThread(() => Shell.Current.DisplayAlert("error", exception.Message, "Ok"));
         }
     }
 
@@ -98,7 +100,7 @@ public partial class DashboardViewModel : DashboardBaseViewModel
     {
         if (SalesDate.Date != DateTime.Now.Date)
         {
-            var day = $"{SalesDate:MMM/ddd}";
+            var day = $"{SalesDate:MMM/dd}";
             TodayPurchases = day + "'s Purchases";
             TodaySales = day + "'s Sales";
         }
