@@ -36,8 +36,8 @@ public class ReportsService : IReportsService
 
     public async Task<List<Tblpaidvia>> SalesPaymentByUser(string date, string user)
     {
-        // user is inserted as is, so a name containing '&', '=' or spaces would change the query.
-        string url = $"?dateFrom={date}&dateTo={date}&user={user}";
+        // user is escaped, so a name containing '&', '=' or spaces stays one query value.
+        string url = $"?dateFrom={date}&dateTo={date}&user={Uri.EscapeDataString(user)}";
         var response = await _client.GetAsync($"api/sales/bypayment/bydate/user/v1{url}");
         return await response.Content.ReadFromJsonAsync<List<Tblpaidvia>>();
     }
