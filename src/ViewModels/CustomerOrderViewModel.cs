@@ -378,10 +378,7 @@ namespace MimeTor.ViewModels
         private async void Search(object? obj)
         {
             var k = await GetOrdered();
-            if (_itemsClone.Any())
-                _itemsClone = SelectedOrderItems = k.Item1;
-            else
-                _itemsClone = SelectedOrderItems;
+            _itemsClone = k.Item1;
 
             if (obj == null)
             {
