@@ -77,6 +77,8 @@ namespace MimeTor.ViewModels
             get => _filterValue;
             set
             {
+                // The search bar hands back the text that ShowAllItems clears; that starts no search.
+                if (_filterValue == value) return;
                 _filterValue = value;
                 //Invoke Search Here
                 Search(_filterValue);
