@@ -98,12 +98,12 @@ namespace MimeTor.ViewModels
                 _toastMessage.ShortToast($"Order Number is required.");
                 return;
             }
-            bool k =
+            bool confirmed =
                 await
                     Shell.Current.DisplayAlert("Confirm!", $"Are sure you want to delete Order " + AppId + "?",
                         "Yes",
                         "No");
-            if (k)
+            if (confirmed)
             {
                 // The screen is cleared only when the stored summary was deleted. If the delete
                 // fails, nothing is shown.
@@ -188,11 +188,11 @@ namespace MimeTor.ViewModels
         /// </summary>
         private void RefreshSummaryDetails(OrderSummary obj)
         {
-            Database.Models.Customer c = _ordersService.FindCustomer(obj.CustomerAccount);
+            Database.Models.Customer customer = _ordersService.FindCustomer(obj.CustomerAccount);
             SelectedCustomer = new Models.Customer()
             {
-                cust_account = c?.CustomerAccount,
-                cust_name = c?.CustomerName
+                cust_account = customer?.CustomerAccount,
+                cust_name = customer?.CustomerName
             };
             EnteredTotal = obj.OrderValue;
             AppId = obj.OrderNumber;
@@ -379,8 +379,8 @@ namespace MimeTor.ViewModels
         /// </summary>
         private async void Search(object? obj)
         {
-            var k = await GetOrdered();
-            _itemsClone = k.Item1;
+            var ordered = await GetOrdered();
+            _itemsClone = ordered.Item1;
 
             if (obj == null)
             {
@@ -435,23 +435,23 @@ namespace MimeTor.ViewModels
 
         private async void OnEditQuantity(OrderItems obj)
         {
-            var m = new QuantityPage("Update", _messenger, obj);
+            var popup = new QuantityPage("Update", _messenger, obj);
             // The popup result is converted to a decimal. A result of zero or less, for example
             // from a cancelled popup, leaves EnteredQty unchanged.
-            var k = Convert.ToDecimal(await Shell.Current.ShowPopupAsync(m));
-            if (k <= 0) return;
-            EnteredQty = k;
+            var quantity = Convert.ToDecimal(await Shell.Current.ShowPopupAsync(popup));
+            if (quantity <= 0) return;
+            EnteredQty = quantity;
         }
 
 
         private async void OnRemoveItem(OrderItems obj)
         {
-            bool k =
+            bool confirmed =
                 await
                     Shell.Current.DisplayAlert("Confirm!", $"Are sure you want to delete {obj.ItemName}?",
                         "Yes",
                         "No");
-            if (k)
+            if (confirmed)
             {
                 // The item is removed from the screen only after the stored line is deleted,
                 // through the Delete message handler. If the delete fails, the list stays as it
@@ -525,7 +525,7 @@ namespace MimeTor.ViewModels
                         return;
                     }
                     await Shell.Current.Navigation.PushAsync(new SavingPage(this));
-                    TblOrderSalesSummary t = new()  //Building The Model
+                    TblOrderSalesSummary order = new()  //Building The Model
                     {
                         OrderNumber = AppId,
                         CustomerAccount = SelectedCustomer.cust_account,
@@ -544,7 +544,7 @@ namespace MimeTor.ViewModels
                     };
 
 
-                    var response = await _customerOrderService.SaveOrder(t);
+                    var response = await _customerOrderService.SaveOrder(order);
                     if (response.Success)
                     {
                         SaveOrderText = save;//Set the Text to Save Order

@@ -28,8 +28,8 @@ public partial class SalesByItemsProfitLocationPage : ContentPage
             _viewModel.IsRefreshing = true;
             // A null sender or date falls back to today's date, so the report always has a date to
             // query.
-            var salesordswrdate = ((DatePicker)sender)?.Date;
-            _viewModel.SalesDate = salesordswrdate ?? DateTime.Now.Date;
+            var selectedDate = ((DatePicker)sender)?.Date;
+            _viewModel.SalesDate = selectedDate ?? DateTime.Now.Date;
             await _viewModel?.SalesByItemsProfitByLocation();
             if (_viewModel != null) _viewModel.IsRefreshing = false;
         }
