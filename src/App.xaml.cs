@@ -48,10 +48,10 @@ public partial class App : Application
     private void InitializeTables()
     {
         var connection = Connector.GetConnection();
-        var notExists = connection.ExecuteScalar<int>("SELECT count(*) FROM sqlite_master WHERE " +
+        var settingsTables = connection.ExecuteScalar<int>("SELECT count(*) FROM sqlite_master WHERE " +
                                               "type='table' AND name='Settings';");
 
-        if (notExists == 0)
+        if (settingsTables == 0)
         {
             OnInitializeDatabase();
             var getSettings = connection.FindWithQuery<Settings>("SELECT * FROM Settings");

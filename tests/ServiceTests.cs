@@ -58,8 +58,8 @@ public class ServiceTests : AppTest
         var services = Phone.Start().Services;
 
         var units = services.GetRequiredService<IDbUnitsService>();
-        Assert.True(units.UploadUnitsAsync([new() { id_unit = 1, Uom = "KG", PosMultiplier = 1 }, new() { id_unit = 2, Uom = "PKT", PosMultiplier = 6 }]));
-        Assert.True(units.UpdateUnitsAsync(new() { Id = 2, id_unit = 2, Uom = "BOX", PosMultiplier = 12 }));
+        Assert.True(units.UploadUnits([new() { id_unit = 1, Uom = "KG", PosMultiplier = 1 }, new() { id_unit = 2, Uom = "PKT", PosMultiplier = 6 }]));
+        Assert.True(units.UpdateUnits(new() { Id = 2, id_unit = 2, Uom = "BOX", PosMultiplier = 12 }));
         Assert.Equal(["KG 1", "BOX 12"], (await units.GetUnitsAsync()).Select(u => $"{u.Uom} {u.PosMultiplier}"));
 
         // The one settings row is overwritten whatever Id the new values carry.

@@ -184,7 +184,7 @@ namespace MimeTor.ViewModels
 
         /// <summary>
         /// Loads a draft chosen elsewhere. The customer is looked up by account, so an unknown
-        /// account leaves both customer fields null, and ValidateCustomer will then block saving.
+        /// account leaves both customer fields null, and CustomerNotSelected will then block saving.
         /// </summary>
         private void RefreshSummaryDetails(OrderSummary obj)
         {
@@ -207,13 +207,13 @@ namespace MimeTor.ViewModels
             ShowAllItems();
             AppId = AppId is "0" or null ? _ordersService.OrderingId() : AppId;
             var newItem = item.Value;
-            OrderItems items = BuildOrderItem(newItem);
-            SelectedOrderItems.Add(items);
+            OrderItems orderItem = BuildOrderItem(newItem);
+            SelectedOrderItems.Add(orderItem);
             CalculateTotal();
             // Both the item count and the summary row are written only after the line is stored.
             // If SaveOrderItems reports failure, the line still shows on screen and in the total,
             // but no summary is written for it.
-            if (!_ordersService.SaveOrderItems(items, AppId).Item1) return;
+            if (!_ordersService.SaveOrderItems(orderItem, AppId).Item1) return;
             Count();
             _ordersService.SaveOrderSummary(BuildOrderSummary());
         }
@@ -293,10 +293,9 @@ namespace MimeTor.ViewModels
 
         public async void ShowInventoriesPicker()
         {
-            // ValidateCustomer returns true when validation fails, so the item picker only opens
-            // once a customer is chosen. Count runs first, so the picker receives the current
-            // number of lines.
-            if (ValidateCustomer()) return;
+            // The item picker only opens once a customer is chosen. Count runs first, so the
+            // picker receives the current number of lines.
+            if (CustomerNotSelected()) return;
             ShowAllItems();
             Count();
             await Shell.Current.Navigation.PushAsync(new InventoryFindPage(_inventoryListViewModel, _messenger,
@@ -356,7 +355,7 @@ namespace MimeTor.ViewModels
             var id = AppId is "0" or null ? _ordersService.OrderingId() : AppId;
             ObservableCollection<OrderItems> res = new();
 
-            var orders = await _ordersService.OrderItemsItems(id);
+            var orders = await _ordersService.OrderItems(id);
 
 
             foreach (OrderItems item in orders)
@@ -518,7 +517,7 @@ namespace MimeTor.ViewModels
                 {
                     // A true result here means the customer is missing, so the save stops before
                     // the saving page is pushed.
-                    if (ValidateCustomer())
+                    if (CustomerNotSelected())
                     {
                         SaveOrderText = save;
                         IsRefreshing = false;
@@ -614,10 +613,9 @@ namespace MimeTor.ViewModels
             }).ToList();
         }
 
-        private bool ValidateCustomer()
+        private bool CustomerNotSelected()
         {
-            // Both the account and the name must be non-blank. The method returns true to mean
-            // invalid, and it shows the alert itself.
+            // Both the account and the name must be non-blank; the method shows the alert itself.
             if (string.IsNullOrWhiteSpace(SelectedCustomer.cust_account))
             {
                 _alertService.ShowAlert("Error", "Customer not selected!", "OK");

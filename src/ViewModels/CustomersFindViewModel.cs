@@ -81,8 +81,8 @@ public partial class CustomersFindViewModel : BaseViewModel
         IsRefreshing = true;
         try
         {
-            var customersTask = await _customersService.GetCustomers();
-            Customers = new ObservableCollection<Customer>(customersTask);
+            var customers = await _customersService.GetCustomers();
+            Customers = new ObservableCollection<Customer>(customers);
             // The flag is cleared in both branches so the refresh indicator stops even when
             // loading fails.
             IsRefreshing = false;
@@ -125,10 +125,10 @@ public partial class CustomersFindViewModel : BaseViewModel
         }
 
         // Both sides are lower-cased, making this a case-insensitive substring match on the name.
-        var tempCustomer =
+        var matches =
             _customersLocal.Where(x => x.cust_name.ToLower().Contains(filterValue.ToLower())).ToList();
 
-        Customers = _customersFiltered = new ObservableCollection<Customer>(tempCustomer);
+        Customers = _customersFiltered = new ObservableCollection<Customer>(matches);
     }
 
     [RelayCommand]
@@ -139,10 +139,10 @@ public partial class CustomersFindViewModel : BaseViewModel
         // A zero count falls back to 50. With 120 customers returned, only the first 50 are shown
         // and cached.
         if (_loaded == 0) _loaded = 50;
-        IEnumerable<Customer> _customersTask;
+        IEnumerable<Customer> customers;
         try
         {
-            _customersTask = await _customersService.GetCustomers();
+            customers = await _customersService.GetCustomers();
         }
         catch (Exception e)
         {
@@ -150,7 +150,7 @@ public partial class CustomersFindViewModel : BaseViewModel
             await _notify.ShowAlertAsync("Error", e.Message, "OK");
             return;
         }
-        var customerListTable = _customersTask.Take(_loaded).ToList();
+        var customerListTable = customers.Take(_loaded).ToList();
         Customers = new ObservableCollection<Customer>(customerListTable);
         IsRefreshing = false;
 

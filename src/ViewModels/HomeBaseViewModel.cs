@@ -55,8 +55,8 @@ public partial class HomeBaseViewModel : ObservableObject
             }
 
             var salesAppId = Preferences.Get("appId", "");
-            var foundServer = await FindServerHost();
-            if (foundServer)
+            var serverUnreachable = await FindServerHost();
+            if (serverUnreachable)
             {
                 SignIn = "Admin Sign In";
                 IsBusy = false;
@@ -105,17 +105,17 @@ public partial class HomeBaseViewModel : ObservableObject
         {
             _client.Timeout = TimeSpan.FromSeconds(10);
             var httpAddress = "api/admin/date/v1";
-            var client = await _client.GetAsync(httpAddress);
+            var response = await _client.GetAsync(httpAddress);
             var serverResponse = new ServerResponse
             {
-                Data = client.Content,
-                ErrorMessage = client.ReasonPhrase,
-                StatusCode = (int)client.StatusCode,
+                Data = response.Content,
+                ErrorMessage = response.ReasonPhrase,
+                StatusCode = (int)response.StatusCode,
             };
 
             if (serverResponse.StatusCode == 200)
             {
-                var result = await client.Content.ReadFromJsonAsync<DateTime>();
+                var result = await response.Content.ReadFromJsonAsync<DateTime>();
                 return true;
             }
             else

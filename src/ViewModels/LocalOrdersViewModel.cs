@@ -33,7 +33,7 @@ public partial class LocalOrdersViewModel : BaseViewModel
     /// </summary>
     public async Task ViewOrderDetails(OrderSummary summary)
     {
-        var items = await _ordersService.OrderItemsItems(summary.OrderNumber);
+        var items = await _ordersService.OrderItems(summary.OrderNumber);
         foreach (var item in items)
         {
             item.PriceLine = $"{item.Qty:0.####} x {item.SalePrice:0.####}";

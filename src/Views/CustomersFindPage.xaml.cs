@@ -28,11 +28,11 @@ public partial class CustomersFindPage : ContentPage
         _viewModel.IsRefreshing = true;
         // Reads customers stored on the device first, so the server is called only when none are
         // stored.
-        var tempCustomers = (await _dbCustomersService.GetCustomerAsync()).ToList();
-        if (tempCustomers.Any())
+        var storedCustomers = (await _dbCustomersService.GetCustomerAsync()).ToList();
+        if (storedCustomers.Any())
         {
             // Maps database rows to the Models.Customer type that the list template binds to.
-            _viewModel.Customers = new(tempCustomers.Select(item => new Models.Customer
+            _viewModel.Customers = new(storedCustomers.Select(item => new Models.Customer
             {
                 ID = item.Id,
                 cust_name = item.CustomerName,

@@ -30,11 +30,7 @@ public interface IDashboardService
 
     Task<DashBoardSalesModel> GetCreditSalesSummary(string salesdate);
 
-    /// <summary>
-    /// The parameter name does not describe its content; it is the date string, as in the other
-    /// summary calls.
-    /// </summary>
-    Task<DashBoardSalesModel> GetPaidCreditSummary(string toString);
+    Task<DashBoardSalesModel> GetPaidCreditSummary(string salesdate);
 
     Task<List<PurchasesummaryViewModel>> GetPurchasesummaryViewModel(string salesdate);
 }

@@ -68,9 +68,9 @@ public class DbInventoryService : IDbInventoryService
     public async Task<IEnumerable<StockItems>> GetAllItemsTempAsync()
     {
         var connection = GetConnectionAsync();
-        var units = await connection.QueryAsync<StockItems>("Select * from StockItems");
+        var items = await connection.QueryAsync<StockItems>("Select * from StockItems");
         await connection.CloseAsync();
-        return units;
+        return items;
     }
 
     private static SQLite.SQLiteAsyncConnection GetConnectionAsync()

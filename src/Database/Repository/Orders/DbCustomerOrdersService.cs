@@ -72,9 +72,9 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
             // Only the literal "0" triggers generation here; unlike SaveOrderItems, null is kept
             // as is.
             summary.OrderNumber = summary.OrderNumber == "0" ?OrderNumber(_connection) : summary.OrderNumber;
-            var exit = _connection.FindWithQuery<OrderSummary>("Select * from OrderSummary where OrderNumber=?", summary.OrderNumber);
+            var exist = _connection.FindWithQuery<OrderSummary>("Select * from OrderSummary where OrderNumber=?", summary.OrderNumber);
 
-            if (exit == null)
+            if (exist == null)
             {
                 // The counter moves only when a new summary is inserted, so re-saving an order
                 // keeps its number.
@@ -84,7 +84,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
             }
             else
             {
-                summary.OrderId = exit.OrderId;
+                summary.OrderId = exist.OrderId;
                 _connection.Update(summary);
             }
             
@@ -177,7 +177,7 @@ public class DbCustomerOrdersService : IDbCustomerOrdersService
         }
     }
 
-    public async Task<ObservableCollection<OrderItems>> OrderItemsItems(string orderNo)
+    public async Task<ObservableCollection<OrderItems>> OrderItems(string orderNo)
     {
         try
         {

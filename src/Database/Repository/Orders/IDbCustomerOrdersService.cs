@@ -17,7 +17,7 @@ public interface IDbCustomerOrdersService
     bool DeleteOrderItems();
     bool DeleteOrderItems(int itemId, string orderNumber);
     bool DeleteOrderSummary(string orderNumber);
-    Task<ObservableCollection<OrderItems>> OrderItemsItems(string orderNo);
+    Task<ObservableCollection<OrderItems>> OrderItems(string orderNo);
     Task<OrderSummary> OrderSummary(string number);
     ObservableCollection<OrderSummary> OrderSummary();
     Task<IEnumerable<OrderSummary>> GetOrderSummariesAsync();

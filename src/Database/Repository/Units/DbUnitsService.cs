@@ -38,10 +38,9 @@ public class DbUnitsService : IDbUnitsService
     }
 
     /// <summary>
-    /// Despite the name this runs synchronously; the row is matched on its Id primary key, so a
-    /// zero Id updates nothing.
+    /// Runs synchronously; the row is matched on its Id primary key, so a zero Id updates nothing.
     /// </summary>
-    public bool UpdateUnitsAsync(Models.Units updateUnit)
+    public bool UpdateUnits(Models.Units updateUnit)
     {
         _connection = GetConnection();
 
@@ -65,7 +64,7 @@ public class DbUnitsService : IDbUnitsService
     /// Inserts one row at a time with no transaction, so a failure midway leaves the earlier units
     /// saved while the method returns false.
     /// </summary>
-    public bool UploadUnitsAsync(List<Models.Units> units)
+    public bool UploadUnits(List<Models.Units> units)
     {
         _connection = GetConnection();
 

@@ -4,10 +4,9 @@ namespace MimeTor.Database.Repository.Units;
 public interface IDbUnitsService
 {
     /// <summary>
-    /// Units come from the local database; the update and upload methods are synchronous despite
-    /// their Async names.
+    /// Units come from the local database; the update and upload methods are synchronous.
     /// </summary>
     Task<IEnumerable<Models.Units>> GetUnitsAsync();
-    bool UpdateUnitsAsync(Models.Units updateUnit);
-    bool UploadUnitsAsync(List<Models.Units> units);
+    bool UpdateUnits(Models.Units updateUnit);
+    bool UploadUnits(List<Models.Units> units);
 }
