@@ -206,8 +206,7 @@ namespace MimeTor.ViewModels
             // order number.
             ShowAllItems();
             AppId = AppId is "0" or null ? _ordersService.OrderingId() : AppId;
-            var newItem = item.Value;
-            OrderItems orderItem = BuildOrderItem(newItem);
+            OrderItems orderItem = BuildOrderItem(item.Value);
             SelectedOrderItems.Add(orderItem);
             CalculateTotal();
             // Both the item count and the summary row are written only after the line is stored.
@@ -369,7 +368,7 @@ namespace MimeTor.ViewModels
             {
                 CalculateTotal();
             }
-            return await Task.FromResult(Tuple.Create(res, summary));
+            return Tuple.Create(res, summary);
         }
 
         /// <summary>

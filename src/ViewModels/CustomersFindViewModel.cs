@@ -159,7 +159,7 @@ public partial class CustomersFindViewModel : BaseViewModel
 
         IsRefreshing = true;
         // Only account and name are mapped into the local table.
-        var data = Customers.ToList().Select(customer => new Database.Models.Customer
+        var data = Customers.Select(customer => new Database.Models.Customer
         {
             CustomerAccount = customer.cust_account,
             CustomerName = customer.cust_name

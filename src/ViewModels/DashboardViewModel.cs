@@ -119,39 +119,33 @@ public partial class DashboardViewModel : DashboardBaseViewModel
 
     private async Task GetPurchasesSales()
     {
-        DashBoardSalesModel dayTotal = await _dashboardService.GetPurchaseSummary(SalesDate.ToString("yyyy-MM-dd"));
-        DashBoardPurchasesModel = dayTotal;
+        DashBoardPurchasesModel = await _dashboardService.GetPurchaseSummary(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     //GetSalesSummary
     private async Task GetTotalSales()
     {
-        DashBoardSalesModel dayTotal = await _dashboardService.GetSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
-        DashBoardSalesModel = dayTotal;
+        DashBoardSalesModel = await _dashboardService.GetSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetCashSales()
     {
-        DashBoardSalesModel dayTotal = await _dashboardService.GetCashSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
-        DashBoardCashSalesModel = dayTotal;
+        DashBoardCashSalesModel = await _dashboardService.GetCashSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetMpesaSales()
     {
-        DashBoardSalesModel dayTotal = await _dashboardService.GetMpesaSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
-        DashBoardMpesaModel = dayTotal;
+        DashBoardMpesaModel = await _dashboardService.GetMpesaSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetCreditSales()
     {
-        DashBoardSalesModel dayTotal = await _dashboardService.GetCreditSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
-        DashBoardCreditModel = dayTotal;
+        DashBoardCreditModel = await _dashboardService.GetCreditSalesSummary(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetPaidInSales()
     {
-        DashBoardSalesModel dayTotal = await _dashboardService.GetPaidCreditSummary(SalesDate.ToString("yyyy-MM-dd"));
-        DashBoardCreditPaidModel = dayTotal;
+        DashBoardCreditPaidModel = await _dashboardService.GetPaidCreditSummary(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     /*
@@ -160,32 +154,27 @@ public partial class DashboardViewModel : DashboardBaseViewModel
 
     private async Task GetAnnualSales()
     {
-        List<MonthTotalVm> dayTotal = await _dashboardService.GetAnnualSales(SalesDate.ToString("yyyy-MM-dd"));
-        AnnualMonthTotalVms = dayTotal;
+        AnnualMonthTotalVms = await _dashboardService.GetAnnualSales(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetMonthsSales()
     {
-        List<MonthTotalVm> dayTotal = await _dashboardService.GetMonthsSales(SalesDate.ToString("yyyy-MM-dd"));
-        MonthlyTotalVms = dayTotal;
+        MonthlyTotalVms = await _dashboardService.GetMonthsSales(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetWeeklySales()
     {
-        List<WeeklySalesVm> dayTotal = await _dashboardService.GetWeeklySales(SalesDate.ToString("yyyy-MM-dd"));
-        WeeklyTotalVms = dayTotal;
+        WeeklyTotalVms = await _dashboardService.GetWeeklySales(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetDailySales()
     {
-        List<DailySalesVm> dayTotal = await _dashboardService.GetDailySales(SalesDate.ToString("yyyy-MM-dd"));
-        DailyTotalVms = dayTotal;
+        DailyTotalVms = await _dashboardService.GetDailySales(SalesDate.ToString("yyyy-MM-dd"));
     }
 
     private async Task GetPurchaseSummary()
     {
-        List<PurchasesummaryViewModel> purchases = await _dashboardService.GetPurchasesummaryViewModel(SalesDate.ToString("yyyy-MM-dd"));
-        Purchasesummary = purchases;
+        Purchasesummary = await _dashboardService.GetPurchasesummaryViewModel(SalesDate.ToString("yyyy-MM-dd"));
     }
 
 }

@@ -115,7 +115,7 @@ public partial class HomeBaseViewModel : ObservableObject
 
             if (serverResponse.StatusCode == 200)
             {
-                var result = await response.Content.ReadFromJsonAsync<DateTime>();
+                await response.Content.ReadFromJsonAsync<DateTime>();
                 return true;
             }
             else

@@ -37,7 +37,7 @@ public partial class InventoryFindPage : ContentPage
 
         // A non-empty cache is filtered locally with the search cleared; an empty one triggers a
         // full refresh instead.
-        if (items.ToList().Any())
+        if (items.Any())
         {
             _viewModel.SearchValue = string.Empty;
             await _viewModel.FilterLocally();

@@ -112,7 +112,7 @@ public class ReportsService : IReportsService
         var searchDate = DateTime.Now.ToString("yyyy-MM-dd");
         // Unlike the other overloads, this one sends today's date as dateFrom and the store as
         // Location instead of UploadDate.
-        var url = $"?dateFrom={searchDate}&Location={storeId}&Item={""}";
+        var url = $"?dateFrom={searchDate}&Location={storeId}&Item=";
         var response = await _client.GetAsync($"api/stock/value/items/v1{url}");
         return await response.Content.ReadFromJsonAsync<List<tblInventory>>();
     }

@@ -35,13 +35,13 @@ public partial class ProfitLossPage
     {
         var pDate = ((DatePicker)sender)?.Date;
         // Falls back to today at midnight when no date is available.
-        _viewModel.DateRequest.DateFrom = (DateTime)(pDate ?? DateTime.Now.Date);
+        _viewModel.DateRequest.DateFrom = pDate ?? DateTime.Now.Date;
     }
 
     private void DatePicker_OnDateSelectedTo(object sender, DateChangedEventArgs e)
     {
         var pDate = ((DatePicker)sender)?.Date;
-        _viewModel.DateRequest.DateTo = (DateTime)(pDate ?? DateTime.Now.Date);
+        _viewModel.DateRequest.DateTo = pDate ?? DateTime.Now.Date;
     }
 
     /// <summary>

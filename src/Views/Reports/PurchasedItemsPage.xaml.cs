@@ -12,7 +12,6 @@ public partial class PurchasedItemsPage : ContentPage
         _viewModel = viewModel;
         InitializeComponent();
         BindingContext = viewModel;
-        _viewModel = viewModel;
         // Seeds the bound date before any load; the picker's Date binding shows this value, and
         // loads use it as the report date.
         _viewModel.SalesDate = DateTime.Now;

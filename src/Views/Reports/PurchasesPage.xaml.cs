@@ -10,7 +10,6 @@ public partial class PurchasesPage : ContentPage
 		InitializeComponent();
 		BindingContext = viewModel;
  
-		_viewModel = viewModel;
         _viewModel.SalesDate = DateTime.Now;
 
         }
