@@ -35,7 +35,7 @@ namespace MimeTor.ViewModels
 
         private string _filterValue;
 
-        private const string save = "Create Order";
+        private const string CreateOrderText = "Create Order";
         public CustomerOrderViewModel(IMessenger messenger, CustomersFindViewModel customersFindViewModel,
             InventoryListViewModel inventoryListViewModel, IDbInventoryService dbInventoryService,
             IDbCustomerOrdersService ordersService, IAlertService alertService, IDbCustomersService dbCustomersService,
@@ -58,7 +58,7 @@ namespace MimeTor.ViewModels
             ShowCustomersFindCommand = new Command(ShowCustomersPicker);
             ShowInventoriesFindCommand = new Command(ShowInventoriesPicker);
             SelectedCustomer = new Customer();
-            SaveOrderText = save;
+            SaveOrderText = CreateOrderText;
             LoadOrderedItems();
             MessageCenter();
             SavingImage = IsRefreshing ? "wait100.png" : "ok100.png";
@@ -518,7 +518,7 @@ namespace MimeTor.ViewModels
                     // the saving page is pushed.
                     if (CustomerNotSelected())
                     {
-                        SaveOrderText = save;
+                        SaveOrderText = CreateOrderText;
                         IsRefreshing = false;
                         return;
                     }
@@ -545,7 +545,7 @@ namespace MimeTor.ViewModels
                     var response = await _customerOrderService.SaveOrder(order);
                     if (response.Success)
                     {
-                        SaveOrderText = save;//Set the Text to Save Order
+                        SaveOrderText = CreateOrderText;//Set the Text to Save Order
 
                         // The local draft is deleted only after the server confirms success. On
                         // failure or an exception the draft is kept so it can be sent again.
@@ -560,7 +560,7 @@ namespace MimeTor.ViewModels
                     }
                     else
                     {
-                        SaveOrderText = save;
+                        SaveOrderText = CreateOrderText;
                         IsRefreshing = false;
 
                         await _alertService.ShowAlertAsync("Save Error", response.ErrorMessage, "Ok");
@@ -568,14 +568,14 @@ namespace MimeTor.ViewModels
                 }
                 catch (Exception exception)
                 {
-                    SaveOrderText = save;
+                    SaveOrderText = CreateOrderText;
                     IsRefreshing = false;
                     await _alertService.ShowAlertAsync("Save Error", exception.Message, "Ok");
                 }
             }
             else
             {
-                SaveOrderText = save;
+                SaveOrderText = CreateOrderText;
                 IsRefreshing = false;
                 await _alertService.ShowAlertAsync("Save Error", "No Items To Save", "Ok");
             }
