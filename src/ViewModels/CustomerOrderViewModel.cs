@@ -184,7 +184,8 @@ namespace MimeTor.ViewModels
 
         /// <summary>
         /// Loads a draft chosen elsewhere. The customer is looked up by account, so an unknown
-        /// account leaves both customer fields null, and CustomerNotSelected will then block saving.
+        /// account leaves both customer fields null, and CustomerNotSelected will then block
+        /// saving.
         /// </summary>
         private void RefreshSummaryDetails(OrderSummary obj)
         {
